@@ -1,0 +1,10 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public struct SlowEffects
+{
+    public float slowDuration; //secods
+    public float slowDownStrength; //as a percent of normal speed. 0.5 = Half of speed
+    public GameObject obsticle; //stores reference to object
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DailyBoxAnimEvent : MonoBehaviour {
+
+	void EndEvent() {
+		if(animation["DailyBoxEnter"].speed > 0f) {
+			animation.PlayRegular("MisteryBoxIdle");
+		}
+	}
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class PauserScript : MonoBehaviour
+{
+	public KeyCode what;
+	
+	void Update ()
+	{
+	}
+}
