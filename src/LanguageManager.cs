@@ -10,7 +10,7 @@ public class LanguageManager : MonoBehaviour
     public static event EventHandler RefreshTextsEvent;
 
     public static string chosenLanguage = "_en";
-    public static string badLanguages = "_srb_rus_zh_jp_gre_ar_pol_tur";
+    public static string badLanguages = "_srb_rus_zh_jp_gre_uae_pol_tur";
 
 
     public Font regularFont;
@@ -162,7 +162,7 @@ public class LanguageManager : MonoBehaviour
     public static string MissionText = " $ ";
 
 
-    public static string GenerateMissionText(string tip, int numberOnStart, bool singleRun, int numberToFinish)
+    public static string GenerateMissionText(string tip, int numberOnStart, bool singleRun, int numberToFinish = 0)
     {
         string mission = string.Empty;
 
@@ -466,7 +466,7 @@ public class LanguageManager : MonoBehaviour
             notEnoughCoinsText = elements.ElementAt(i++).Value;
 
 
-            if (chosenLanguage == "_ar")
+            if (chosenLanguage == "_uae")
             {
                 watchVideoText = ArabicFixer.Fix(watchVideoText, false, false);
                 freeText = ArabicFixer.Fix(freeText, false, false);

@@ -1061,6 +1061,14 @@ public class PlatformerCharacter2D : MonoBehaviour
 		}
 	}
 
+	public void Shield()
+	{
+		StopCoroutine ("Shild");
+		shilded = true;
+		ActivateBars ();
+		StartCoroutine ("Shild");
+	}
+
 	IEnumerator Shild()
 	{
 		GameObject.Find ("ButtonShield").animation.PlayRegularSpeed ("ButtonShieldActivated", 1f);

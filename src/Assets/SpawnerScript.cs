@@ -71,6 +71,7 @@ public class SpawnerScript : MonoBehaviour {
 
     public GameObject warpRings;
     public GameObject bonusCrate;
+    public GameObject dailyMisteryBox;
 
     int warpNumber = 0;
     private int prvihNekolikoCounter;
@@ -293,7 +294,7 @@ public class SpawnerScript : MonoBehaviour {
                             toSpawn = continueTunnelMedium[Random.Range(0, continueTunnelMedium.Length)];
                             ceva++;
 
-                            if (ceva > tereniMedium.Length)
+                            if (ceva > continueTunnelMedium.Length)
                             {
                                 skipMedium = true;
                             }
@@ -775,7 +776,7 @@ public class SpawnerScript : MonoBehaviour {
                             toSpawn = continueTunnelMedium[Random.Range(0, continueTunnelMedium.Length)];
                             ceva++;
 
-                            if (ceva > tereniMedium.Length)
+                            if (ceva > continueTunnelMedium.Length)
                             {
                                 skipMedium = true;
                             }
@@ -1481,7 +1482,7 @@ public class SpawnerScript : MonoBehaviour {
         {
             DailyManagerScript.dailyReady = false;
             DailyManagerScript.activeObject.ShowDailyRewards();
-            SystemMessaging.Show.RegularMessage("+ " + DailyManagerScript.activeObject.rewardsLevel + LanguageManager.reviveCoinsText.Replace("$", (DailyManagerScript.activeObject.rewardsLevel*20).ToString()));
+            SystemMessaging.Show.RegularMessage("+ " + LanguageManager.reviveCoinsText.Replace("$", (DailyManagerScript.activeObject.rewardsLevel*200).ToString()));
             DailyManagerScript.activeObject.positionInDailyWord = 0;
             PlayerPrefs.SetInt("positionInDailyWord", DailyManagerScript.activeObject.positionInDailyWord);
             PlayerPrefs.Save();
@@ -1499,6 +1500,45 @@ public class SpawnerScript : MonoBehaviour {
         foreach (DailyLetterScript dl in letters)
         {
             Destroy(dl.gameObject,0.2f);
+        }
+    }
+
+    int misteryToSpawn = 0;
+    bool letterToSpawn;
+    float letterFromX;
+
+    public void AddMystery()
+    {
+        misteryToSpawn++;
+    }
+
+    public void SpawnDailyLetter(int distance)
+    {
+        letterToSpawn = true;
+        letterFromX = PlatformerCharacter2D.activeObject.transform.position.x + distance;
+    }
+
+    void PopulateWithDaily(GameObject world)
+    {
+        if (world.FloorScript().dailyBonusPosition == null || world.FloorScript().dailyBonusPosition.Length == 0)
+        {
+            return;
+        }
+        GameObject g = world.FloorScript().dailyBonusPosition[Random.Range(0, world.FloorScript().dailyBonusPosition.Length)];
+        GameObject d = null;
+        if (misteryToSpawn > 0)
+        {
+            misteryToSpawn--;
+            d = Instantiate(dailyMisteryBox, g.transform.position, g.transform.rotation) as GameObject;
+        }
+        else if (letterToSpawn && world.FloorScript().start.position.x >= letterFromX && DailyManagerScript.activeObject.dailyWord != string.Empty)
+        {
+            letterToSpawn = false;
+            d = Instantiate(Resources.Load("Letters/Letter" + DailyManagerScript.activeObject.dailyWord[DailyManagerScript.activeObject.positionInDailyWord]), g.transform.position, g.transform.rotation) as GameObject;
+        }
+        if (d != null)
+        {
+            d.transform.parent = g.transform;
         }
     }
 
@@ -1525,6 +1565,7 @@ public class SpawnerScript : MonoBehaviour {
                 dailySkipWorld--;
             }
         }
+        PopulateWithDaily(world);
         if (!DailyManagerScript.dailyReady)
         {
             bool toSpawn = false;

@@ -91,7 +91,7 @@ public class SlowerScript : ObsticleScript {
 					GameObject.Find("playerHitZombieSound1").audio.Play();
 				}
 			}
-			MissionManager.activeObject.CheckMission("killZombie",1);
+			MissionManager.activeObject.CheckMission("killSecurity",1);
 			gameObject.Animator().SetTrigger("Die");
 			transform.GetChild(0).particleSystem.Emit(5);
 			transform.GetChild(2).particleSystem.Emit(30);

@@ -3,14 +3,6 @@ using System.Security.Cryptography;
 
 public partial class MenuScript : MonoBehaviour
 {
-	// Start and End position(X) for scrolling motion
-	float StartX;
-	float EndX;
-	
-	//Start and end position(Y) for scrolling motion
-	float StartY;
-	float EndY;
-	
 	// Update is called once per frame
 	void Update()
 	{

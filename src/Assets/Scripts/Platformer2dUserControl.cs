@@ -56,7 +56,7 @@ public class Platformer2DUserControl : MonoBehaviour
         GameObject.Find("Tutorial").animation.Stop();
         StopCoroutine(GameObject.Find("Tutorial").animation.Reverse("TutorialSpawn"));
 
-        StartCoroutine(GameObject.Find("Tutorial").animation.Play("TutorialSpawn"));
+        StartCoroutine(GameObject.Find("Tutorial").animation.Play("TutorialSpawn", false, what=>{}));
    
         DateTime vreme = DateTime.Now;
 
@@ -129,7 +129,7 @@ public class Platformer2DUserControl : MonoBehaviour
 
         StopCoroutine("AnimaterHandHolo");
         GameObject.Find("Tutorial").animation.Stop();
-        StopCoroutine(GameObject.Find("Tutorial").animation.Play("TutorialSpawn"));
+        StopCoroutine(GameObject.Find("Tutorial").animation.Play("TutorialSpawn", false, what=>{}));
         
         StartCoroutine(GameObject.Find("Tutorial").animation.Reverse("TutorialSpawn"));
         

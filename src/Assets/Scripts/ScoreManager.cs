@@ -10,6 +10,7 @@ public class ScoreManager : MonoBehaviour {
 	
 	TextMesh highScoreText,currentScoreText,friendScoreText,coinsText,coinsText2;
 	public TextMesh shieldText;
+	public GameObject dailyRewards;
 	[HideInInspector]
 	public int highScore;
 	float prevX;

@@ -1,6 +1,11 @@
 using UnityEngine;
 using System;
 
+public class ObsticleScript : MonoBehaviour
+{
+	public bool activeEffect = true;
+}
+
 [Serializable]
 public struct SlowEffects
 {
