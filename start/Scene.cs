@@ -1,8 +1,11 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 // The host's part of the scene: the GameObjects that carry the game's scripts, as the scene holds them.
 public static class Scene {
+
+	const int floorLayers = (1 << 11) + (1 << 12);
 
 	public static void Build() {
 		GameObject[] roots = {
@@ -15,8 +18,7 @@ public static class Scene {
 			Root("MyUnityAdsScript", typeof(MyUnityAdsScript)),
 			Root("AdColonyOnExit", typeof(AdColonyOnExit)),
 			Root("Main Camera", typeof(Camera), typeof(SpawnerScript), typeof(CameraFollow), typeof(MenuScript)),
-			Root("Robot-0", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CircleCollider2D), typeof(PlatformerCharacter2D), typeof(Platformer2DUserControl)),
-			Root("ScoreManager", typeof(ScoreManager)),
+			Root("Robot-0", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(CircleCollider2D), typeof(PlatformerCharacter2D), typeof(Platformer2DUserControl), typeof(ScoreManager)),
 			Root("FloorPool", typeof(FloorManager)),
 			Root("deadPlayerHolder")
 		};
@@ -25,7 +27,8 @@ public static class Scene {
 		robot.tag = "Player";
 		Child(robot, "RobotAnimation", typeof(Animator), typeof(KickHelp));
 		Child(robot, "holder", typeof(CircleCollider2D), typeof(HangEnd));
-		Child(roots[12], "deadPlayer", typeof(DeadPlayerScript));
+		Child(roots[11], "deadPlayer", typeof(DeadPlayerScript)).GetComponent<DeadPlayerScript>().standOnWhat = floorLayers;
+		typeof(PlatformerCharacter2D).GetField("whatIsGround", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(robot.GetComponent<PlatformerCharacter2D>(), (LayerMask)floorLayers);
 		roots[8].GetComponent<CameraFollow>().player = robot.transform;
 		roots[8].GetComponent<MenuScript>().userHolder.AddComponent<SingleUserScript>();
 		if (ServerManager.activeObject == null) {

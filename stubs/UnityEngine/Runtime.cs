@@ -252,7 +252,7 @@ namespace UnityEngine {
 				task = Task.CompletedTask;
 				return;
 			}
-			string file = url == null ? null : url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url.Contains("://") ? null : url;
+			string file = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url.Contains("://") ? null : url;
 			if (file == null) {
 				task = Fetch(url);
 				return;
