@@ -60,7 +60,7 @@ public class SystemMessaging : MonoBehaviour
 	IEnumerator QueueMessage(string msg, bool longAnim, float delay)
 	{
 		while(systemAnimator.GetCurrentAnimatorStateInfo(0).IsName("SystemMesage") == true ||
-		      systemAnimator.GetCurrentAnimatorStateInfo(0).IsName("SystemMesageLong") == true)
+		      systemAnimator.GetCurrentAnimatorStateInfo(0).IsName("SystemMesage2") == true)
 		{
 		    yield return new WaitForSeconds(0.5f);
 		}

@@ -160,7 +160,7 @@ public class DailyManagerScript : MonoBehaviour {
         MissionManager.activeObject.CheckMission("daily",1);
         
         DateTime? currDate = serverNow;
-        if(currDate.HasValue && lastLogin.AddDays(1) < currDate.Value) {
+        if(currDate.HasValue && lastLogin.AddDays(2) < currDate.Value) {
 			rewardsLevel = 1;	
 		} else if (rewardsLevel >= 5) {
 			rewardsLevel = 5;	
