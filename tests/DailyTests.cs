@@ -22,7 +22,6 @@ public class DailyTests {
 		} finally {
 			WebServer.words = words;
 		}
-		GameObject.Find("SystemMessaging").transform.GetChild(0).GetChild(0).gameObject.AddComponent<SetRenderQueue>();
 		foreach (char c in "ABCDEFGHIJKLMNOPQRSTUVWXYZ") {
 			Host.prefabs["Letters/Letter" + c] = Pickup<DailyLetterScript>("Letter" + c);
 		}
@@ -175,7 +174,6 @@ public class DailyTests {
 		Daily("ROBOT", () => { });
 		SpawnerScript spawner = Camera.main.GetComponent<SpawnerScript>();
 		Host.prefabs["MysteryBox"] = spawner.dailyMisteryBox = Pickup<DailyMisteryBox>("MysteryBox");
-		PlatformerCharacter2D.activeObject.barsShield = Enumerable.Range(0, 10).Select(i => new GameObject("Bar" + i).AddComponent<SpriteRenderer>()).ToArray();
 		Level.Play();
 		bool[] seen = new bool[4];
 		HashSet<Component> known = new HashSet<Component>(OnScene<DailyMisteryBox>());

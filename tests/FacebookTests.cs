@@ -13,10 +13,6 @@ public class FacebookTests {
 		FB.account = new FBAccount("me1", "Zoe", "Zoe Doe", "pics/zoe.png").Friend("f1", "Ann Lee", "pics/ann.png").Friend("f2", "Bob Ray", "pics/bob.png").Friend("f3", "Cid Nox");
 		Backend("f1", "Ann Lee", 500, 1000, 40, 90, 100, 400, week, month).SaveAsync();
 		Backend("f2", "Bob Ray", 100, 2000, 70, 80, 300, 300, 201001, month).SaveAsync();
-		Host.prefabs["Player"] = new GameObject("Player");
-		Host.prefabs["Player"].AddComponent<SingleUserScript>();
-		Host.prefabs["FriendThumb"] = new GameObject("FriendThumb");
-		Host.prefabs["FriendThumb"].AddComponent<SingleUserScript>();
 	}
 
 	static ParseObject Backend(string id, string name, int score, int total, int scoreWeek, int totalWeek, int scoreMonth, int totalMonth, int inWeek, int inMonth) {
@@ -104,7 +100,6 @@ public class FacebookTests {
 	[Fact]
 	public void AFailedLogInEndsTheLogInAndSaysSo() {
 		Game.Start(null, 60);
-		GameObject.Find("SystemMessaging").transform.GetChild(0).GetChild(0).gameObject.AddComponent<SetRenderQueue>();
 		int coins = CoinManager.coins;
 		Game.Tap("FacebookButtonPopUp", 60);
 		Assert.False(FB.IsLoggedIn);

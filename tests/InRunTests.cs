@@ -17,11 +17,6 @@ public class InRunTests {
 				before();
 			}
 		});
-		Camera.main.GetComponent<SpawnerScript>().forReviveFloor = Level.pieces[1].gameObject;
-		MenuScript.activeObject.buttonShield.name = "ButtonShield";
-		MenuScript.activeObject.buttonShield.SetActive(false);
-		MenuScript.activeObject.buttonHeadStart.name = "ButtonHeadStart";
-		MenuScript.activeObject.buttonHeadStart.SetActive(false);
 		Level.Play(0);
 		for (int i = 0; i < 600 && !Platformer2DUserControl.start; i++) {
 			Level.Run(1);
@@ -65,17 +60,8 @@ public class InRunTests {
 	}
 
 	static void Reload() {
-		Action build = Host.buildScene;
-		Host.buildScene = () => {
-			build();
-			SpawnerScript spawner = Camera.main.GetComponent<SpawnerScript>();
-			spawner.MinAndMaxHeight = new Vector2(-10f, 10f);
-			spawner.prvihNekolikoTerena = spawner.tereni = spawner.tereniMedium = spawner.tereniHard = Level.pieces;
-			spawner.tutorialFloor = new[] { Level.pieces[0] };
-			spawner.emptyFloor = Level.pieces[0];
-		};
 		Level.Run(10);
-		Game.Find("LoadingScreen").AddComponent<LoadingAnimEvent>().SendMessage("StartLoad");
+		Game.Find("LoadingScreen").SendMessage("StartLoad");
 		Level.Run(60);
 	}
 
@@ -115,8 +101,6 @@ public class InRunTests {
 			Plays("f1", 30);
 			Plays("f2", 60);
 			PlayerPrefs.SetInt("autoLogin", 1);
-			Host.prefabs["FriendThumb"] = new GameObject("FriendThumb");
-			Host.prefabs["FriendThumb"].AddComponent<SingleUserScript>();
 		});
 		Assert.True(FB.IsLoggedIn);
 		Level.Run(40);
@@ -232,7 +216,6 @@ public class InRunTests {
 	[Fact]
 	public void SaveMeWithCoinsRevivesAtARisingPriceAndSaysWhenCoinsAreShort() {
 		Running(() => PlayerPrefs.SetInt("coins", 200));
-		SystemMessaging.Show.transform.GetChild(0).GetChild(0).gameObject.AddComponent<SetRenderQueue>();
 		Crash();
 		Assert.Equal("100", Game.Text("CoinReviveCount"));
 		Game.Tap("CoinReviveButton", 10);

@@ -10,14 +10,23 @@ public static class Level {
 
 	public static void Start(Action before = null) {
 		Game.Start(before, 0);
-		SpawnerScript spawner = Camera.main.GetComponent<SpawnerScript>();
 		pieces = Enumerable.Range(0, 3).Select(i => Piece("Piece" + i, 20f)).ToArray();
+		Host.buildScene = () => {
+			Scene.Build();
+			Lay();
+		};
+		Lay();
+		Run(60);
+	}
+
+	static void Lay() {
+		SpawnerScript spawner = Camera.main.GetComponent<SpawnerScript>();
 		spawner.MinAndMaxHeight = new Vector2(-10f, 10f);
 		spawner.prvihNekolikoTerena = spawner.tereni = spawner.tereniMedium = spawner.tereniHard = pieces;
 		spawner.tutorialFloor = new[] { pieces[0] };
 		spawner.emptyFloor = pieces[0];
+		spawner.forReviveFloor = pieces[1].gameObject;
 		Ground(new GameObject("StartFloor"), -20f, 20f);
-		Run(60);
 	}
 
 	public static void Play(int frames = 100) {

@@ -108,7 +108,6 @@ public class MenuTests {
 			PlayerPrefs.SetInt("crateLevel", 2);
 			PlayerPrefs.SetInt("shieldLevel", 6);
 		}, 100);
-		MissionTests.SceneHolds();
 		Game.Tap("ButtonUpgrades");
 		Game.Frames(60);
 		Assert.True(Game.Find("RailText").renderer.enabled);
@@ -147,7 +146,6 @@ public class MenuTests {
 	[Fact]
 	public void SystemMessagesShowTheirTextOneAfterAnother() {
 		Game.Start(null, 100);
-		MissionTests.SceneHolds();
 		Animator animator = SystemMessaging.Show.transform.GetChild(0).GetComponent<Animator>();
 		SystemMessaging.Show.LongerMessage("long one");
 		Game.Frames(5);

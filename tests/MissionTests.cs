@@ -6,13 +6,6 @@ using Xunit;
 
 public class MissionTests {
 
-	internal static void SceneHolds() {
-		MenuScript.activeObject.rewardIcons = new Sprite[8];
-		GameObject.Find("MissionCompletedText").AddComponent<SetRenderQueue>();
-		SystemMessaging.Show.transform.GetChild(0).GetChild(0).gameObject.AddComponent<SetRenderQueue>();
-		GameObject.Find("MisteryBoxHolder").AddComponent<MysteryBoxScript>();
-	}
-
 	internal static string SystemText() {
 		return SystemMessaging.Show.transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text;
 	}
@@ -29,7 +22,6 @@ public class MissionTests {
 				PlayerPrefs.SetInt(n + "Single", missions[i].single ? 1 : 0);
 			}
 		}, 100);
-		SceneHolds();
 	}
 
 	static MissionManager.ActiveMission[] Missions() {
