@@ -135,7 +135,6 @@ namespace UnityEngine {
 		public bool mute { get; set; }
 		public bool loop { get; set; }
 		public float pitch { get; set; } = 1f;
-		public float volume { get; set; } = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -183,7 +182,6 @@ namespace UnityEngine {
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
 		public Font font { get; set; }
-		public int fontSize { get; set; }
 		public float characterSize { get; set; } = 1f;
 	}
 
@@ -223,7 +221,6 @@ namespace UnityEngine {
 
 	public sealed class Light : Behaviour {
 		public Color color { get; set; } = Color.white;
-		public float intensity { get; set; } = 1f;
 	}
 
 	public class Collider : Component {
@@ -339,7 +336,6 @@ namespace UnityEngine {
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 		public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 
 		internal override void Cloned() {

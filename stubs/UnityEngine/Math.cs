@@ -50,7 +50,6 @@ namespace UnityEngine {
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 ClampMagnitude(Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
@@ -100,7 +99,6 @@ namespace UnityEngine {
 		Vector3 euler;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; euler = Vector3.zero; }
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
-		public Vector3 eulerAngles { get { return euler; } set { this = Euler(value); } }
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 		public static Quaternion Euler(float x, float y, float z) {
 			float r = Mathf.Deg2Rad * 0.5f;
@@ -117,14 +115,7 @@ namespace UnityEngine {
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
-		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
-		public static Color blue { get { return new Color(0, 0, 1, 1); } }
-		public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color grey { get { return gray; } }
 		public static Color Lerp(Color a, Color b, float t) {
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
@@ -146,7 +137,6 @@ namespace UnityEngine {
 		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public static readonly float Epsilon = float.Epsilon;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
@@ -159,11 +149,7 @@ namespace UnityEngine {
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
@@ -177,9 +163,6 @@ namespace UnityEngine {
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float InverseLerp(float a, float b, float v) { return a != b ? Clamp01((v - a) / (b - a)) : 0f; }
-		public static bool Approximately(float a, float b) { return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f); }
-		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
 		public static float MoveTowards(float current, float target, float maxDelta) {
 			if (Abs(target - current) <= maxDelta) return target;
 			return current + Sign(target - current) * maxDelta;
@@ -248,7 +231,6 @@ namespace UnityEngine {
 	public struct Ray {
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 
 	public struct RaycastHit {

@@ -37,7 +37,6 @@ namespace UnityEngine {
 		public static bool GetMouseButton(int button) { return button == 0 && mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static bool GetButtonDown(string buttonName) { return buttons.Contains(buttonName); }
@@ -144,7 +143,6 @@ namespace UnityEngine {
 
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { prefs.Remove(key); }
-		public static void DeleteAll() { prefs.Clear(); }
 		public static void Save() { }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
 		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
@@ -200,16 +198,12 @@ namespace UnityEngine {
 
 	public class Application {
 		public static string loadedLevelName { get { return Host.levelName; } }
-		public static int loadedLevel { get { return Host.levelIndex; } }
 		public static void LoadLevel(string name) { Host.LoadLevel(name, Host.levelIndex); }
 		public static void LoadLevel(int index) { Host.LoadLevel(Host.levelName, index); }
 		public static AsyncOperation LoadLevelAsync(int index) { LoadLevel(index); return new AsyncOperation(); }
 		public static AsyncOperation LoadLevelAsync(string levelName) { LoadLevel(levelName); return new AsyncOperation(); }
 		public static int targetFrameRate { get; set; } = -1;
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-		public static string persistentDataPath { get { return Path.Combine(AppContext.BaseDirectory, "PersistentData"); } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static void Quit() { Host.quit = true; }
 		public static void OpenURL(string url) { Host.openedUrl = url; }
 	}
@@ -355,10 +349,8 @@ namespace UnityEngine {
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public enum KeyCode {
 		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
