@@ -10,7 +10,7 @@ public class RunTests {
 
 	static Animator Anim { get { return Robot.transform.GetChild(0).GetComponent<Animator>(); } }
 
-	public static void Swipe(float dx, float dy) {
+	internal static void Swipe(float dx, float dy) {
 		Host.pointed = null;
 		Host.pointer = new Vector3(640f, 360f, 0f);
 		Host.MouseDown();
