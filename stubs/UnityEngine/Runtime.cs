@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
@@ -259,15 +260,21 @@ namespace UnityEngine {
 			task = Task.CompletedTask;
 		}
 
-		async Task Fetch(string address) {
-			try {
-				using (HttpResponseMessage response = await client.GetAsync(address).ConfigureAwait(false)) {
-					data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+		// Each download runs on its own thread, as the engine's do, so a busy thread pool never holds it up.
+		Task Fetch(string address) {
+			TaskCompletionSource<bool> done = new TaskCompletionSource<bool>();
+			new Thread(() => {
+				try {
+					using (HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, address))) {
+						data = response.Content.ReadAsByteArrayAsync().Result;
+						if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+					}
+				} catch (Exception e) {
+					failure = e.GetBaseException().Message;
 				}
-			} catch (Exception e) {
-				failure = e.GetBaseException().Message;
-			}
+				done.SetResult(true);
+			}) { IsBackground = true }.Start();
+			return done.Task;
 		}
 
 		public string url { get; private set; }

@@ -48,7 +48,7 @@ public static class WebServer {
 		try {
 			while (true) {
 				TcpClient c = l.AcceptTcpClient();
-				ThreadPool.QueueUserWorkItem(_ => Answer(c));
+				new Thread(() => Answer(c)) { IsBackground = true }.Start();
 			}
 		} catch (SocketException) {
 		} catch (ObjectDisposedException) {
