@@ -23,7 +23,8 @@ public static class Scene {
 			Root("FloorPool", typeof(FloorManager)),
 			Root("deadPlayerHolder"),
 			Root("MissionCompletedText", typeof(TextMesh), typeof(SetRenderQueue)),
-			Root("MisteryBoxHolder", typeof(Animator), typeof(MysteryBoxScript))
+			Root("MisteryBoxHolder", typeof(Animator), typeof(MysteryBoxScript)),
+			Root("StartFloor", typeof(BoxCollider2D))
 		};
 		Child(Child(roots[5], "SystemMessage", typeof(Animator)), "SystemText", typeof(TextMesh), typeof(SetRenderQueue));
 		GameObject camera = roots[8];
@@ -36,13 +37,27 @@ public static class Scene {
 		menu.buttonShield.SetActive(false);
 		menu.buttonHeadStart.name = "ButtonHeadStart";
 		menu.buttonHeadStart.SetActive(false);
+		SpawnerScript spawner = camera.GetComponent<SpawnerScript>();
+		FloorScript floor = Piece("Floor", 20f);
+		spawner.prvihNekolikoTerena = spawner.tereni = spawner.tereniMedium = spawner.tereniHard = spawner.tutorialFloor = new[] { floor };
+		spawner.emptyFloor = floor;
+		spawner.forReviveFloor = floor.gameObject;
+		spawner.bonusCrate = Pickup("Crate", typeof(CrateScript));
+		spawner.dailyMisteryBox = Pickup("MysteryBox", typeof(DailyMisteryBox));
+		Ground(roots[14], -20f, 0f);
 		GameObject robot = roots[9];
 		robot.tag = "Player";
+		robot.GetComponent<BoxCollider2D>().center = new Vector2(0f, 1f);
+		robot.GetComponent<CircleCollider2D>().center = new Vector2(0f, 0.5f);
+		robot.rigidbody2D.gravityScale = 4f;
 		Child(robot, "RobotAnimation", typeof(Animator), typeof(KickHelp));
-		Child(robot, "holder", typeof(CircleCollider2D), typeof(HangEnd));
+		Child(robot, "holder", typeof(CircleCollider2D), typeof(HangEnd)).transform.localPosition = new Vector3(0f, 1.5f, 0f);
 		PlatformerCharacter2D character = robot.GetComponent<PlatformerCharacter2D>();
 		character.barsShield = Enumerable.Range(0, 10).Select(i => Child(robot, "ShieldBar" + i, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>()).ToArray();
 		Inspector(character, "whatIsGround", (LayerMask)floorLayers);
+		Inspector(character, "jumpForce", new Vector2(400f, 600f));
+		Inspector(character, "doubleJumpForce", new Vector2(400f, 600f));
+		character.preasurePadForce = new Vector2(0f, 1500f);
 		Child(roots[11], "deadPlayer", typeof(DeadPlayerScript)).GetComponent<DeadPlayerScript>().standOnWhat = floorLayers;
 		if (ServerManager.activeObject == null) {
 			Kept("MissionManager", typeof(MissionManager));
@@ -50,6 +65,9 @@ public static class Scene {
 			Child(Kept("TotalLoading"), "LoadingScreen", typeof(Animator), typeof(LoadingAnimEvent));
 			Prefab("Player", typeof(SingleUserScript));
 			Prefab("FriendThumb", typeof(SingleUserScript));
+			foreach (char letter in "ABCDEFGHIJKLMNOPQRSTUVWXYZ") {
+				Pickup("Letters/Letter" + letter, typeof(DailyLetterScript));
+			}
 		}
 		foreach (GameObject root in roots) {
 			root.SetActive(true);
@@ -69,10 +87,51 @@ public static class Scene {
 		return kept;
 	}
 
-	static void Prefab(string name, Type component) {
-		GameObject prefab = new GameObject(name);
-		Host.prefabs[name] = prefab;
-		prefab.AddComponent(component);
+	static GameObject Prefab(string path, params Type[] components) {
+		GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		Host.prefabs[path] = prefab;
+		foreach (Type component in components) {
+			prefab.AddComponent(component);
+		}
+		return prefab;
+	}
+
+	static GameObject Pickup(string path, Type script) {
+		GameObject pickup = Prefab(path, typeof(BoxCollider2D), script);
+		pickup.collider2D.isTrigger = true;
+		return pickup;
+	}
+
+	static FloorScript Piece(string name, float length) {
+		GameObject piece = new GameObject(name);
+		FloorScript floor = piece.AddComponent<FloorScript>();
+		floor.usePooling = true;
+		floor.start = Child(piece, "start").transform;
+		floor.end = Child(piece, "end").transform;
+		floor.end.localPosition = new Vector3(length, 0f, 0f);
+		Ground(Child(piece, "Ground", typeof(BoxCollider2D)), 0f, length);
+		GameObject zone = Child(piece, "Correct", typeof(BoxCollider2D));
+		zone.tag = "FloorZona";
+		Box(zone, 0f, length, 0f, 10f).isTrigger = true;
+		floor.dailyBonusPosition = new[] { Child(piece, "DailyBonus") };
+		floor.dailyBonusPosition[0].transform.localPosition = new Vector3(length / 2f, 1f, 0f);
+		floor.cratePosition = new[] { Child(piece, "CrateSpot") };
+		floor.cratePosition[0].transform.localPosition = new Vector3(length * 3f / 4f, 0.5f, 0f);
+		Host.prefabs[name] = piece;
+		return floor;
+	}
+
+	static void Ground(GameObject ground, float from, float to) {
+		ground.tag = "Floor";
+		ground.layer = 11;
+		Box(ground, from, to, -1f, 0f);
+	}
+
+	static BoxCollider2D Box(GameObject owner, float from, float to, float bottom, float top) {
+		BoxCollider2D box = owner.GetComponent<BoxCollider2D>();
+		box.center = new Vector2((from + to) / 2f, (bottom + top) / 2f);
+		box.size = new Vector2(to - from, top - bottom);
+		return box;
 	}
 
 	static GameObject Root(string name, params Type[] components) {

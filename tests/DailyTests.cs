@@ -22,18 +22,6 @@ public class DailyTests {
 		} finally {
 			WebServer.words = words;
 		}
-		foreach (char c in "ABCDEFGHIJKLMNOPQRSTUVWXYZ") {
-			Host.prefabs["Letters/Letter" + c] = Pickup<DailyLetterScript>("Letter" + c);
-		}
-	}
-
-	static GameObject Pickup<T>(string name) where T : Component {
-		GameObject pickup = new GameObject(name);
-		pickup.AddComponent<BoxCollider2D>();
-		pickup.AddComponent<T>();
-		new GameObject("art").transform.parent = pickup.transform;
-		new GameObject("sparks").transform.parent = pickup.transform;
-		return pickup;
 	}
 
 	static void Wait(Func<bool> done) {
@@ -52,23 +40,17 @@ public class DailyTests {
 		get { return PlatformerCharacter2D.activeObject.transform; }
 	}
 
-	static void Hit(Component pickup) {
-		pickup.SendMessage("OnTriggerEnter2D", PlatformerCharacter2D.activeObject.collider2D);
-	}
-
 	static T[] OnScene<T>() where T : Component {
 		return UnityEngine.Object.FindObjectsOfType<T>().Where(t => t.gameObject.activeInHierarchy && t.collider2D.enabled).ToArray();
 	}
 
 	static List<string> CollectLetters(int count) {
 		List<string> collected = new List<string>();
+		List<Collider2D> ahead = new List<Collider2D>();
 		for (int i = 0; i < 3000 && collected.Count < count; i++) {
 			Level.Run(1);
-			DailyLetterScript letter = OnScene<DailyLetterScript>().FirstOrDefault(l => l.transform.position.x <= Robot.position.x);
-			if (letter != null) {
-				collected.Add(letter.name.Replace("(Clone)", ""));
-				Hit(letter);
-			}
+			collected.AddRange(ahead.Where(l => !l.enabled).Select(l => l.name.Replace("(Clone)", "")));
+			ahead = OnScene<DailyLetterScript>().Select(l => l.collider2D).ToList();
 		}
 		return collected;
 	}
@@ -173,8 +155,7 @@ public class DailyTests {
 	public void TheDailyMysteryBoxGivesAShieldAnotherBoxFiveHundredCoinsOrALetterFurtherOn() {
 		Daily("ROBOT", () => { });
 		SpawnerScript spawner = Camera.main.GetComponent<SpawnerScript>();
-		Host.prefabs["MysteryBox"] = spawner.dailyMisteryBox = Pickup<DailyMisteryBox>("MysteryBox");
-		Level.Play();
+		Level.Play(450);
 		bool[] seen = new bool[4];
 		HashSet<Component> known = new HashSet<Component>(OnScene<DailyMisteryBox>());
 		for (int i = 0; i < 40 && seen.Contains(false); i++) {
@@ -183,9 +164,12 @@ public class DailyTests {
 			}
 			int coins = CoinManager.coins;
 			float x = Robot.position.x;
-			DailyMisteryBox box = ((GameObject)UnityEngine.Object.Instantiate(spawner.dailyMisteryBox, Robot.position, Quaternion.identity)).GetComponent<DailyMisteryBox>();
+			DailyMisteryBox box = ((GameObject)UnityEngine.Object.Instantiate(spawner.dailyMisteryBox, Robot.position + new Vector3(3f, 1f, 0f), Quaternion.identity)).GetComponent<DailyMisteryBox>();
 			known.Add(box);
-			Hit(box);
+			Collider2D lid = box.collider2D;
+			for (int f = 0; f < 100 && lid.enabled; f++) {
+				Level.Run(1);
+			}
 			if (PlatformerCharacter2D.activeObject.isShilded) {
 				seen[0] = true;
 			} else if (CoinManager.coins == coins + 500) {
@@ -202,7 +186,7 @@ public class DailyTests {
 				if (spawned is DailyMisteryBox) {
 					seen[1] = true;
 				} else {
-					Assert.Equal("LetterR(Clone)", spawned.name);
+					Assert.Equal("Letter" + DailyManagerScript.activeObject.dailyWord[DailyManagerScript.activeObject.positionInDailyWord] + "(Clone)", spawned.name);
 					Assert.True(spawned.transform.position.x >= x + 200f);
 					seen[3] = true;
 				}

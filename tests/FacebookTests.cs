@@ -165,10 +165,7 @@ public class FacebookTests {
 		});
 		Game.Tap("FacebookButtonPopUp", 10);
 		Level.Play(400);
-		GameObject wall = new GameObject("Wall");
-		wall.AddComponent<BoxCollider2D>();
-		wall.AddComponent<KillerWallScript>();
-		wall.SendMessage("OnTriggerEnter2D", PlatformerCharacter2D.activeObject.collider2D);
+		Level.Ahead<KillerWallScript>("Wall", 2f);
 		Game.Frames(100);
 		Game.Tap("CancelButton", 60);
 		Game.Tap("CancelMissions", 60);

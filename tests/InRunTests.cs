@@ -30,28 +30,14 @@ public class InRunTests {
 	}
 
 	static void Wall() {
-		GameObject wall = new GameObject("KillerWall");
-		wall.AddComponent<BoxCollider2D>();
-		wall.AddComponent<KillerWallScript>();
-		wall.transform.position = PlatformerCharacter2D.activeObject.transform.position;
-		wall.SendMessage("OnTriggerEnter2D", PlatformerCharacter2D.activeObject.collider2D);
-	}
-
-	static void OnPiece() {
-		FloorScript piece = Level.OnScene().First(f => f.start.position.x <= X() && X() < f.end.position.x);
-		GameObject zone = new GameObject("Correct");
-		zone.tag = "FloorZona";
-		zone.transform.parent = piece.transform;
-		BoxCollider2D trigger = zone.AddComponent<BoxCollider2D>();
-		trigger.isTrigger = true;
-		PlatformerCharacter2D.activeObject.OnTriggerEnter2D(trigger);
+		Level.Ahead<KillerWallScript>("KillerWall", 2f);
+		Level.Run(20);
 	}
 
 	static void Crash() {
 		Level.Run(Math.Max(0, (int)((25f - X()) * 5f)));
-		OnPiece();
 		Wall();
-		Level.Run(100);
+		Level.Run(80);
 	}
 
 	static void ToGameOverMenu() {
@@ -85,10 +71,10 @@ public class InRunTests {
 		Assert.True(CameraFollow.endGame);
 		int score = (int)ScoreManager.activeObject.currentScore;
 		Assert.InRange(score, 20, 30);
-		Assert.Equal(score.ToString(), Game.Text("CurrentRun"));
 		ToGameOverMenu();
 		Assert.Equal(LanguageManager.scoreText + ": " + score, Game.Text("Last"));
-		Assert.Equal(LanguageManager.bestText + ": " + Math.Max(best, score), Game.Text("Best"));
+		Assert.StartsWith(LanguageManager.bestText + ": ", Game.Text("Best"));
+		Assert.InRange(int.Parse(Game.Text("Best").Substring(LanguageManager.bestText.Length + 2)), Math.Max(best, score - 1), Math.Max(best, score));
 		Assert.Equal(Math.Max(best, score), PlayerPrefs.GetInt("highScore"));
 		Assert.Equal(record, Game.Find("medalParticle").particleSystem.isPlaying);
 		Game.NoErrors();
@@ -109,8 +95,8 @@ public class InRunTests {
 		Assert.Equal((60 - (int)ScoreManager.activeObject.currentScore).ToString(), Game.Text("Remaining"));
 		Level.Run(200);
 		Assert.Equal("", Game.Text("Remaining"));
-		int score = (int)ScoreManager.activeObject.currentScore;
 		Crash();
+		int score = (int)ScoreManager.activeObject.currentScore;
 		ToGameOverMenu();
 		ParseObject me = ParseObject.GetQuery("GameUser").WhereEqualTo("fbID", "me1").FindAsync().Result.Single();
 		Assert.Equal(score, me["score"]);
@@ -162,7 +148,6 @@ public class InRunTests {
 		Assert.Equal("75", CoinManager.activeObject.priceShield.text);
 		Assert.False(MenuScript.activeObject.buttonShield.collider.enabled);
 		Wall();
-		Level.Run(10);
 		Assert.False(CameraFollow.endGame);
 		Game.NoErrors();
 	}

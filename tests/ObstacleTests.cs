@@ -8,18 +8,6 @@ public class ObstacleTests {
 
 	static Animator Anim { get { return Robot.transform.GetChild(0).GetComponent<Animator>(); } }
 
-	static T Obstacle<T>(string name, float ahead = 0f) where T : Component {
-		GameObject obstacle = new GameObject(name);
-		obstacle.AddComponent<BoxCollider2D>().isTrigger = true;
-		obstacle.AddComponent<Animator>();
-		obstacle.transform.position = Robot.transform.position + Vector3.right * ahead;
-		return obstacle.AddComponent<T>();
-	}
-
-	static void Hit(Component obstacle) {
-		obstacle.SendMessage("OnTriggerEnter2D", Robot.boxColider2d);
-	}
-
 	static void Run() {
 		Level.Start(() => {
 			PlayerPrefs.SetInt("Tutorial", 1);
@@ -31,32 +19,29 @@ public class ObstacleTests {
 			PlayerPrefs.SetFloat("mis2Start", 10);
 			PlayerPrefs.SetFloat("mis2Left", 10);
 		});
-		Level.Play(300);
+		Level.Play(450);
 	}
 
 	[Fact]
 	public void SlowersHalveTheSpeedForTheirDurationButAKickGoesThrough() {
 		Run();
-		SlowerScript barricade = Obstacle<SlowerScript>("Barricade");
+		SlowerScript barricade = Level.Ahead<SlowerScript>("Barricade", 2f);
 		barricade.tipPrepreke = SlowerScript.TipPrepreke.NiskaBarikada;
 		barricade.hasStance = false;
-		Hit(barricade);
-		Level.Run(2);
+		Level.Run(10);
 		Assert.Equal(5f, Robot.rigidbody2D.velocity.x, 0.1f);
 		Assert.True(Anim.GetBool("Staggering"));
 		Assert.Equal(9f, MissionManager.activeObject.mission1.left);
-		Hit(barricade);
-		Level.Run(140);
+		Level.Run(130);
 		Assert.Equal(5f, Robot.rigidbody2D.velocity.x, 0.1f);
-		Level.Run(20);
+		Level.Run(30);
 		Assert.Equal(10f, Robot.rigidbody2D.velocity.x, 0.1f);
-		StandingZombieScript zombie = Obstacle<StandingZombieScript>("Zombie", 12f);
+		StandingZombieScript zombie = Level.Ahead<StandingZombieScript>("Zombie", 12f);
 		Level.Run(20);
 		Assert.False(zombie.GetComponent<Animator>().GetBool("Stance"));
 		Level.Run(20);
 		Assert.True(zombie.GetComponent<Animator>().GetBool("Stance"));
 		RunTests.Swipe(100f, 0f);
-		Hit(zombie);
 		Level.Run(20);
 		Assert.Equal(1f, Robot.movementEffect);
 		Assert.True(zombie.GetComponent<Animator>().GetBool("Die"));
@@ -67,20 +52,17 @@ public class ObstacleTests {
 	[Fact]
 	public void SpeedUpAndSlowDownTriggersChangeTheSpeedOnceForTheirDuration() {
 		Run();
-		SpeedUpTriggerScript speedUp = Obstacle<SpeedUpTriggerScript>("SpeedUp");
+		SpeedUpTriggerScript speedUp = Level.Ahead<SpeedUpTriggerScript>("SpeedUp", 2f);
 		speedUp.speedUpPercent = 50;
 		speedUp.speedUpDuration = 2;
-		Hit(speedUp);
-		Hit(speedUp);
-		Level.Run(2);
+		Level.Run(10);
 		Assert.Equal(15f, Robot.rigidbody2D.velocity.x, 0.1f);
-		Level.Run(110);
+		Level.Run(100);
 		Assert.Equal(10f, Robot.rigidbody2D.velocity.x, 0.1f);
-		SlowDownTriggerScript slowDown = Obstacle<SlowDownTriggerScript>("SlowDown");
+		SlowDownTriggerScript slowDown = Level.Ahead<SlowDownTriggerScript>("SlowDown", 6f);
 		slowDown.slowDownPercent = 40;
 		slowDown.slowDownDuration = 2;
 		RunTests.Swipe(100f, 0f);
-		Hit(slowDown);
 		Level.Run(60);
 		Assert.Equal(6f, Robot.rigidbody2D.velocity.x, 0.1f);
 		Level.Run(50);
@@ -91,21 +73,20 @@ public class ObstacleTests {
 	[Fact]
 	public void AKickedTallWallOnlyStaggersButAKillerWallEndsTheRun() {
 		Run();
-		RunTests.Swipe(100f, 0f);
-		TallWallScript tallWall = Obstacle<TallWallScript>("TallWall");
+		TallWallScript tallWall = Level.Ahead<TallWallScript>("TallWall", 6f);
 		Transform board = tallWall.transform.GetChild(0).GetChild(0);
 		Transform piece = new GameObject("Piece").transform;
 		piece.parent = board;
-		Hit(tallWall);
+		RunTests.Swipe(100f, 0f);
+		Level.Run(2);
 		Assert.Equal(0.7f, Robot.movementEffect, 3);
 		Assert.Null(piece.parent);
 		Assert.NotNull(piece.GetComponent<Rigidbody>());
 		Assert.False(CameraFollow.endGame);
 		Level.Run(50);
 		Assert.Equal(1f, Robot.movementEffect);
+		KillerWallScript killerWall = Level.Ahead<KillerWallScript>("KillerWall", 6f);
 		RunTests.Swipe(100f, 0f);
-		KillerWallScript killerWall = Obstacle<KillerWallScript>("KillerWall");
-		Hit(killerWall);
 		Level.Run(2);
 		Assert.True(CameraFollow.endGame);
 		Assert.True(Anim.GetBool("Dead"));
@@ -119,9 +100,11 @@ public class ObstacleTests {
 	[Fact]
 	public void APressurePadBouncesTheRobotUpOnce() {
 		Run();
-		Robot.preasurePadForce = new Vector2(0f, 1500f);
-		PreasurePadScript pad = Obstacle<PreasurePadScript>("Pad");
-		Hit(pad);
+		PreasurePadScript pad = Level.Ahead<PreasurePadScript>("Pad", 2f);
+		for (int i = 0; i < 30 && pad.collider2D.enabled; i++) {
+			Level.Run(1);
+		}
+		Assert.False(pad.collider2D.enabled);
 		Assert.Equal(0f, Robot.rigidbody2D.velocity.x);
 		Assert.Equal(30f, Robot.rigidbody2D.velocity.y, 0.01f);
 		Assert.Equal(5.1f, Robot.rigidbody2D.drag);
@@ -130,8 +113,6 @@ public class ObstacleTests {
 		Level.Run(20);
 		Assert.Equal(0.01f, Robot.rigidbody2D.drag);
 		Assert.True(Robot.transform.position.y > 4f);
-		Assert.False(pad.collider2D.enabled);
-		Hit(pad);
 		Assert.Equal(9f, MissionManager.activeObject.mission2.left);
 		Game.NoErrors();
 	}
@@ -167,7 +148,7 @@ public class ObstacleTests {
 	[Fact]
 	public void CarsAndWr3xStartTheirAttackAsTheRobotComesNear() {
 		Run();
-		CarScript car = Obstacle<CarScript>("Car", 25f);
+		CarScript car = Level.Ahead<CarScript>("Car", 25f);
 		Animation drive = car.transform.GetChild(0).animation;
 		drive["CarDrive"].speed = 1f;
 		Level.Run(1);

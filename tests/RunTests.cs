@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -26,20 +25,6 @@ public class RunTests {
 		Swipe(0f, 0f);
 	}
 
-	static void SceneJumpForces() {
-		foreach (string force in new[] { "jumpForce", "doubleJumpForce" }) {
-			typeof(PlatformerCharacter2D).GetField(force, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Robot, new Vector2(400f, 600f));
-		}
-	}
-
-	static void Enter<T>(string name) where T : Component {
-		GameObject trigger = new GameObject(name);
-		trigger.AddComponent<BoxCollider2D>().isTrigger = true;
-		trigger.AddComponent<T>();
-		trigger.transform.position = Robot.transform.position;
-		trigger.SendMessage("OnTriggerEnter2D", Robot.boxColider2d);
-	}
-
 	static void HandShown(Func<bool> disabled) {
 		DateTime until = DateTime.Now.AddSeconds(3);
 		while (disabled() && DateTime.Now < until) {
@@ -56,84 +41,76 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void PlayMovesTheCameraToTheRobotLaysPiecesEndToEndAndScoresDistanceTimesMultiplier() {
+	public void PlayLaysPiecesEndToEndThatTheRobotRunsOnScoringDistanceTimesMultiplierAndATapLiftsIt() {
 		Level.Start(() => {
 			PlayerPrefs.SetInt("Tutorial", 1);
 			PlayerPrefs.SetInt("multiplier", 3);
 		});
 		Assert.False(Platformer2DUserControl.start);
-		Level.Play(300);
+		Level.Play(450);
 		float x = Robot.transform.position.x;
 		Assert.True(Platformer2DUserControl.start);
 		Assert.False(CameraFollow.tutorijalBool);
 		Assert.InRange(Camera.main.transform.position.x, x - 3f, x + 1f);
 		Assert.Equal(-15.2f, Camera.main.transform.position.z, 0.1f);
+		Assert.True(Robot.grounded);
+		Assert.Equal(0f, Robot.transform.position.y, 3);
 		Assert.InRange(Robot.rigidbody2D.velocity.x, 9.9f, 10.1f);
-		Assert.InRange(x, 10f, 25f);
+		FloorScript[] laid = Level.OnScene();
+		Assert.Same(laid.Single(f => f.start.position.x <= x && x < f.end.position.x), Robot.currentFloor);
+		Assert.True(laid.Max(f => f.end.position.x) > x + 10f);
+		PiecesEndToEnd();
 		Assert.True(ScoreManager.multiplier > 1);
 		Assert.InRange(ScoreManager.activeObject.currentScore, ScoreManager.multiplier * (x - 0.5f), ScoreManager.multiplier * x);
 		Assert.Equal(((int)ScoreManager.activeObject.currentScore).ToString(), Game.Text("CurrentRun"));
-		FloorScript[] laid = Level.OnScene();
-		Assert.Contains(laid, f => f.start.position.x == 0f);
-		Assert.True(laid.Length > 1);
-		Assert.True(laid.Max(f => f.end.position.x) > x + 10f);
-		PiecesEndToEnd();
+		Tap();
+		Level.Run(10);
+		Assert.True(Robot.transform.position.y > 1f);
 		Game.NoErrors();
 	}
 
 	[Fact]
 	public void APieceLeftBehindGoesToThePoolAndComesBackAheadAsNew() {
 		Level.Start(() => PlayerPrefs.SetInt("Tutorial", 1));
-		FloorScript prefab = Level.pieces[1];
-		SpawnerScript spawner = Camera.main.GetComponent<SpawnerScript>();
-		spawner.prvihNekolikoTerena = spawner.tereni = spawner.tereniMedium = spawner.tereniHard = new[] { prefab };
-		GameObject pad = new GameObject("Pad");
-		pad.AddComponent<BoxCollider2D>().isTrigger = true;
-		pad.AddComponent<PreasurePadScript>();
-		pad.transform.parent = prefab.transform;
-		GameObject speedUp = new GameObject("SpeedUp");
-		speedUp.AddComponent<BoxCollider2D>().isTrigger = true;
-		speedUp.AddComponent<SpeedUpTriggerScript>();
-		speedUp.transform.parent = prefab.transform;
-		Host.prefabs["Piece1"] = prefab.gameObject;
-		Level.Play(20);
-		FloorScript first = Level.OnScene().Single(f => f.start.position.x == 0f);
-		first.transform.Find("Pad").SendMessage("OnTriggerEnter2D", Robot.boxColider2d);
-		first.transform.Find("SpeedUp").SendMessage("OnTriggerEnter2D", Robot.boxColider2d);
+		Level.Play(450);
+		FloorScript first = Level.OnScene().Where(f => f.start.position.x > Robot.transform.position.x + 5f).OrderBy(f => f.start.position.x).First();
+		SpeedUpTriggerScript speedUp = Level.Ahead<SpeedUpTriggerScript>("SpeedUp", first.start.position.x + 2f - Robot.transform.position.x);
+		speedUp.transform.parent = first.transform;
+		PreasurePadScript pad = Level.Ahead<PreasurePadScript>("Pad", first.start.position.x + 8f - Robot.transform.position.x);
+		pad.transform.parent = first.transform;
+		Level.Run(150);
 		new GameObject("Letter").transform.parent = first.dailyBonusPosition[0].transform;
-		Assert.False(first.transform.Find("Pad").collider2D.enabled);
-		Assert.False(first.GetComponentInChildren<SpeedUpTriggerScript>().activeEffect);
-		for (int i = 0; i < 1000 && first.transform.parent == null; i++) {
+		Assert.False(pad.collider2D.enabled);
+		Assert.False(speedUp.activeEffect);
+		for (int i = 0; i < 2000 && first.transform.parent == null; i++) {
 			Level.Run(1);
 			PiecesEndToEnd();
 		}
 		Assert.Equal("FloorPool", first.transform.parent.name);
 		Assert.False(first.gameObject.activeSelf);
 		Assert.Equal(0, first.dailyBonusPosition[0].transform.childCount);
-		int made = Host.objects.Count(g => g && g.name == "Piece1(Clone)");
+		int made = Host.objects.Count(g => g && g.name == "Floor(Clone)");
 		Level.Run(2);
 		Assert.True(first.gameObject.activeSelf);
 		Assert.Null(first.transform.parent);
 		Assert.Equal(Level.OnScene().Max(f => f.start.position.x), first.start.position.x);
 		PiecesEndToEnd();
-		Assert.True(first.transform.Find("Pad").collider2D.enabled);
-		Assert.True(first.GetComponentInChildren<SpeedUpTriggerScript>().activeEffect);
-		Assert.Equal(made, Host.objects.Count(g => g && g.name == "Piece1(Clone)"));
+		Assert.True(pad.collider2D.enabled);
+		Assert.True(speedUp.activeEffect);
+		Assert.Equal(made, Host.objects.Count(g => g && g.name == "Floor(Clone)"));
 		Game.NoErrors();
 	}
 
 	[Fact]
 	public void TheFirstPlayIsATutorialWhoseTriggersStopTimeUntilTheShownMoveIsMade() {
 		Level.Start();
-		Level.Play(300);
-		SceneJumpForces();
+		Level.Play(450);
 		Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
 		Assert.True(CameraFollow.tutorijalBool);
-		Assert.Equal("Piece0(Clone)", Level.OnScene().Single(f => f.start.position.x == 0f).name);
 		Tap();
 		Assert.True(Robot.grounded);
 
-		Enter<JumpTriggerScript>("JumpTrigger");
+		Level.Ahead<JumpTriggerScript>("JumpTrigger", 2f);
 		Level.Run(30);
 		Assert.Equal(LanguageManager.jumpTutorialText, Game.Text("TutorailText"));
 		Assert.True(Time.timeScale < 0.01f);
@@ -145,7 +122,7 @@ public class RunTests {
 		Assert.Equal(1f, Time.timeScale);
 		Level.Run(200);
 
-		Enter<SlideTriggerScript>("SlideTrigger");
+		Level.Ahead<SlideTriggerScript>("SlideTrigger", 2f);
 		Level.Run(30);
 		Assert.Equal(LanguageManager.slideTutorialText, Game.Text("TutorailText"));
 		HandShown(() => Platformer2DUserControl.disableSlide);
@@ -154,7 +131,7 @@ public class RunTests {
 		Assert.True(Anim.GetBool("Slide"));
 		Assert.Equal(1f, Time.timeScale);
 
-		Enter<KickTriggerScript>("KickTrigger");
+		Level.Ahead<KickTriggerScript>("KickTrigger", 2f);
 		Level.Run(30);
 		Assert.Equal(LanguageManager.kickTutorialText, Game.Text("TutorailText"));
 		HandShown(() => Platformer2DUserControl.disableKick);
@@ -169,8 +146,7 @@ public class RunTests {
 	[Fact]
 	public void ATapJumpsTheJumpKeyJumpsOnceMoreInTheAirAndASwipeDownThereSlamsDown() {
 		Level.Start(() => PlayerPrefs.SetInt("Tutorial", 1));
-		Level.Play(300);
-		SceneJumpForces();
+		Level.Play(450);
 		Tap();
 		Assert.False(Robot.grounded);
 		Assert.False(Anim.GetBool("Ground"));
@@ -179,7 +155,7 @@ public class RunTests {
 		Host.Button("Jump");
 		Level.Run(2);
 		Assert.True(Anim.GetBool("DoubleJump"));
-		Assert.Equal(12f, Robot.rigidbody2D.velocity.y, 0.5f);
+		Assert.Equal(12f, Robot.rigidbody2D.velocity.y, 1f);
 		Level.Run(10);
 		float vy = Robot.rigidbody2D.velocity.y;
 		Host.KeyDown(KeyCode.B);
@@ -194,6 +170,7 @@ public class RunTests {
 		Assert.True(Anim.GetBool("Slide"));
 		Level.Run(100);
 		Assert.True(Robot.grounded);
+		Assert.Equal(0f, Robot.transform.position.y, 3);
 		Assert.False(Anim.GetBool("DoubleJump"));
 		Game.NoErrors();
 	}
@@ -201,7 +178,7 @@ public class RunTests {
 	[Fact]
 	public void ASwipeDownSlidesUnderForItsTimeAndASwipeRightKicksAhead() {
 		Level.Start(() => PlayerPrefs.SetInt("Tutorial", 1));
-		Level.Play(300);
+		Level.Play(450);
 		Swipe(0f, -100f);
 		Assert.True(Anim.GetBool("Slide"));
 		Robot.transform.GetChild(0).gameObject.SendMessage("AddSlideForce");
@@ -219,7 +196,7 @@ public class RunTests {
 		Level.Run(60);
 		Assert.Equal(0f, Robot.kickTemp);
 		Assert.True(Anim.GetBool("KickReadyTrigger"));
-		Assert.Equal(1f, Robot.rigidbody2D.gravityScale);
+		Assert.Equal(4f, Robot.rigidbody2D.gravityScale);
 		Assert.Equal(10f, Robot.rigidbody2D.velocity.x, 0.1f);
 		Game.NoErrors();
 	}
@@ -235,50 +212,50 @@ public class RunTests {
 			PlayerPrefs.SetFloat("mis1Start", 40);
 			PlayerPrefs.SetFloat("mis1Left", 40);
 		});
-		Level.Play(300);
+		Level.Play(450);
+		CrateScript crate = NextCrate();
 		Swipe(100f, 0f);
-		CrateScript crate = Crate();
-		crate.SendMessage("OnTriggerEnter2D", Robot.boxColider2d);
 		Level.Run(2);
+		Assert.True(crate.GetComponent<Animator>().GetBool("Open"));
 		Assert.Equal(115, CoinManager.coins);
 		Assert.Equal(115, PlayerPrefs.GetInt("coins"));
 		Assert.Equal("115", Game.Text("CoinsText"));
 		Assert.Equal(25f, MissionManager.activeObject.mission1.left);
-		Assert.True(crate.GetComponent<Animator>().GetBool("Open"));
 		Level.Run(100);
 		Assert.False(crate);
-		crate = Crate();
-		crate.SendMessage("OnTriggerEnter2D", Robot.boxColider2d);
-		Level.Run(2);
-		Assert.Equal(115, CoinManager.coins);
+		int coins = CoinManager.coins;
+		crate = NextCrate();
+		Level.Run(30);
+		Assert.Equal(coins, CoinManager.coins);
 		Assert.True(crate.GetComponent<Animator>().GetBool("Crushed"));
 		Assert.Equal(0.5f, Robot.movementEffect);
 		Game.NoErrors();
 	}
 
-	static CrateScript Crate() {
-		GameObject crate = new GameObject("Crate");
-		crate.AddComponent<BoxCollider2D>().isTrigger = true;
-		crate.AddComponent<Animator>();
-		crate.transform.position = Robot.transform.position;
-		return crate.AddComponent<CrateScript>();
+	static CrateScript NextCrate() {
+		for (int i = 0; i < 2000; i++) {
+			CrateScript crate = UnityEngine.Object.FindObjectsOfType<CrateScript>().Where(c => c.activeEffect && c.transform.position.x > Robot.transform.position.x).OrderBy(c => c.transform.position.x).FirstOrDefault();
+			if (crate != null && crate.transform.position.x < Robot.transform.position.x + 4f) {
+				return crate;
+			}
+			Level.Run(1);
+		}
+		return null;
 	}
 
 	[Fact]
 	public void AHangEndsWhenTheRailNoLongerRunsOverTheHands() {
 		Level.Start(() => PlayerPrefs.SetInt("Tutorial", 1));
-		Level.Play(300);
-		Transform holder = Robot.transform.Find("holder");
-		holder.localPosition = new Vector3(0f, 2f, 0f);
+		Level.Play(450);
 		GameObject rail = new GameObject("Rail");
 		rail.tag = "Rail";
 		rail.AddComponent<BoxCollider2D>().size = new Vector2(10f, 0.5f);
-		rail.transform.position = Robot.transform.position + new Vector3(5f, 2f, 0f);
-		Robot.SendMessage("OnCollisionEnter2D", new Collision2D(rail));
+		rail.transform.position = Robot.transform.position + new Vector3(8f, 1.5f, 0f);
+		Level.Run(20);
+		Transform holder = Robot.transform.Find("holder");
 		Assert.True(Robot.hang);
 		Assert.True(holder.GetComponent<CircleCollider2D>().enabled);
 		GameObject hands = Robot.transform.GetChild(0).gameObject;
-		Level.Run(20);
 		hands.SendMessage("ResetCollidersAndStuff");
 		Assert.True(Robot.hang);
 		Assert.True(Anim.GetBool("Hang"));

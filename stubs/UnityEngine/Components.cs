@@ -302,6 +302,7 @@ namespace UnityEngine {
 			if (isKinematic) return;
 			velocity += Physics2D.gravity * gravityScale * dt;
 			transform.position += (Vector3)(velocity * dt);
+			if (velocity.y <= 0f) Physics2D.Land(this, velocity.y * dt);
 		}
 	}
 

@@ -75,6 +75,7 @@ namespace UnityEngine {
 							if (c is Rigidbody) ((Rigidbody)c).Step(Time.fixedDeltaTime);
 						}
 					});
+					Physics2D.Contacts();
 					Time.inFixed = false;
 				}
 				Each(b => b.started, b => Run(b, Callback(b, "Update"), null, false));

@@ -1,4 +1,4 @@
-// Stand-in for the Unity 4 engine (UnityEngine): time, input, physics queries, player prefs, resources, application, screen, logging, WWW, the Android bridge, yield instructions, attributes and enums.
+// Stand-in for the Unity 4 engine (UnityEngine): time, input, physics queries, bodies landing on colliders and their trigger and collision messages, player prefs, resources, application, screen, logging, WWW, the Android bridge, yield instructions, attributes and enums.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -134,6 +134,53 @@ namespace UnityEngine {
 
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) {
 			return Colliders(layerMask).FindAll(c => Near(c, point, radius)).ToArray();
+		}
+
+		static HashSet<KeyValuePair<Collider2D, Collider2D>> touching = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+
+		static bool Apart(Bounds a, Bounds b) {
+			return a.max.x < b.min.x || a.min.x > b.max.x || a.max.y < b.min.y - 1e-3f || a.min.y > b.max.y + 1e-3f;
+		}
+
+		static List<Collider2D> Others(Rigidbody2D body) {
+			return Colliders(-1).FindAll(c => {
+				for (Transform t = c.transform; t != null; t = t.parent) if (t == body.transform) return false;
+				return true;
+			});
+		}
+
+		internal static void Land(Rigidbody2D body, float fell) {
+			float lift = 0f;
+			List<Collider2D> others = Others(body);
+			foreach (Collider2D own in body.gameObject.GetComponents<Collider2D>()) {
+				Bounds b = own.bounds;
+				if (!own.enabled || own.isTrigger) continue;
+				foreach (Collider2D other in others) {
+					Bounds o = other.bounds;
+					if (!other.isTrigger && b.max.x > o.min.x && b.min.x < o.max.x && b.min.y < o.max.y && b.min.y - fell >= o.max.y - 1e-3f) lift = Mathf.Max(lift, o.max.y - b.min.y);
+				}
+			}
+			if (lift > 0f) {
+				body.transform.position += new Vector3(0f, lift, 0f);
+				body.velocity = new Vector2(body.velocity.x, 0f);
+			}
+		}
+
+		internal static void Contacts() {
+			HashSet<KeyValuePair<Collider2D, Collider2D>> now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) {
+				List<Collider2D> others = Others(body);
+				foreach (Collider2D own in body.gameObject.GetComponents<Collider2D>()) {
+					foreach (Collider2D other in others) {
+						KeyValuePair<Collider2D, Collider2D> pair = new KeyValuePair<Collider2D, Collider2D>(own, other);
+						if (!own.enabled || !other.enabled || Apart(own.bounds, other.bounds) || !now.Add(pair) || touching.Contains(pair)) continue;
+						bool trigger = own.isTrigger || other.isTrigger;
+						Host.Send(own.gameObject, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? (object)other : new Collision2D(other.gameObject, other), SendMessageOptions.DontRequireReceiver);
+						Host.Send(other.gameObject, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? (object)own : new Collision2D(own.gameObject, own), SendMessageOptions.DontRequireReceiver);
+					}
+				}
+			}
+			touching = now;
 		}
 	}
 
