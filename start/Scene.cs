@@ -23,8 +23,7 @@ public static class Scene {
 			Root("FloorPool", typeof(FloorManager)),
 			Root("deadPlayerHolder"),
 			Root("MissionCompletedText", typeof(TextMesh), typeof(SetRenderQueue)),
-			Root("MisteryBoxHolder", typeof(Animator), typeof(MysteryBoxScript)),
-			Root("StartFloor", typeof(BoxCollider2D))
+			Root("MisteryBoxHolder", typeof(Animator), typeof(MysteryBoxScript))
 		};
 		Child(Child(roots[5], "SystemMessage", typeof(Animator)), "SystemText", typeof(TextMesh), typeof(SetRenderQueue));
 		GameObject camera = roots[8];
@@ -44,7 +43,7 @@ public static class Scene {
 		spawner.forReviveFloor = floor.gameObject;
 		spawner.bonusCrate = Pickup("Crate", typeof(CrateScript));
 		spawner.dailyMisteryBox = Pickup("MysteryBox", typeof(DailyMisteryBox));
-		Ground(roots[14], -20f, 0f);
+		UnityEngine.Object.Instantiate(floor, new Vector3(-20f, 0f, 0f), Quaternion.identity);
 		GameObject robot = roots[9];
 		robot.tag = "Player";
 		robot.GetComponent<BoxCollider2D>().center = new Vector2(0f, 1f);
