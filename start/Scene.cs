@@ -41,6 +41,11 @@ public static class Scene {
 		spawner.prvihNekolikoTerena = spawner.tereni = spawner.tereniMedium = spawner.tereniHard = spawner.tutorialFloor = new[] { floor };
 		spawner.emptyFloor = floor;
 		spawner.forReviveFloor = floor.gameObject;
+		spawner.learnPreasurePad = Piece("LearnPreasurePad", 20f, "PreasurePad", typeof(PreasurePadScript));
+		spawner.learnWarp = Piece("LearnWarp", 20f, "WarpRings");
+		spawner.warpZoneStart = Piece("WarpZoneStart", 20f);
+		spawner.warpZone = new[] { Piece("WarpZone", 20f) };
+		spawner.warpZoneEnd = Piece("WarpZoneEnd", 20f, "WarpRings");
 		spawner.bonusCrate = Pickup("Crate", typeof(CrateScript));
 		spawner.dailyMisteryBox = Pickup("MysteryBox", typeof(DailyMisteryBox));
 		UnityEngine.Object.Instantiate(floor, new Vector3(-20f, 0f, 0f), Quaternion.identity);
@@ -101,7 +106,7 @@ public static class Scene {
 		return pickup;
 	}
 
-	static FloorScript Piece(string name, float length) {
+	static FloorScript Piece(string name, float length, string onIt = null, params Type[] scripts) {
 		GameObject piece = new GameObject(name);
 		FloorScript floor = piece.AddComponent<FloorScript>();
 		floor.usePooling = true;
@@ -116,6 +121,9 @@ public static class Scene {
 		floor.dailyBonusPosition[0].transform.localPosition = new Vector3(length / 2f, 1f, 0f);
 		floor.cratePosition = new[] { Child(piece, "CrateSpot") };
 		floor.cratePosition[0].transform.localPosition = new Vector3(length * 3f / 4f, 0.5f, 0f);
+		if (onIt != null) {
+			Box(Child(piece, onIt, scripts.Prepend(typeof(BoxCollider2D)).ToArray()), length / 4f - 0.5f, length / 4f + 0.5f, 0f, 2f).isTrigger = true;
+		}
 		Host.prefabs[name] = piece;
 		return floor;
 	}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,9 +9,10 @@ public class ObstacleTests {
 
 	static Animator Anim { get { return Robot.transform.GetChild(0).GetComponent<Animator>(); } }
 
-	static void Run() {
+	static void Run(int trambolineLevel = 0) {
 		Level.Start(() => {
 			PlayerPrefs.SetInt("Tutorial", 1);
+			PlayerPrefs.SetInt("trambolineLevel", trambolineLevel);
 			PlayerPrefs.SetInt("oldMissions", 1);
 			PlayerPrefs.SetString("mis1Type", "crash");
 			PlayerPrefs.SetFloat("mis1Start", 10);
@@ -19,7 +21,7 @@ public class ObstacleTests {
 			PlayerPrefs.SetFloat("mis2Start", 10);
 			PlayerPrefs.SetFloat("mis2Left", 10);
 		});
-		Level.Play(450);
+		Level.Play(trambolineLevel > 0 ? 0 : 450);
 	}
 
 	[Fact]
@@ -98,11 +100,12 @@ public class ObstacleTests {
 	}
 
 	[Fact]
-	public void APressurePadBouncesTheRobotUpOnce() {
-		Run();
-		PreasurePadScript pad = Level.Ahead<PreasurePadScript>("Pad", 2f);
-		for (int i = 0; i < 30 && pad.collider2D.enabled; i++) {
+	public void TheTrampolineLessonsPressurePadBouncesTheRobotUpOnce() {
+		Run(1);
+		PreasurePadScript pad = null;
+		for (int i = 0; i < 1000 && (pad == null || pad.collider2D.enabled); i++) {
 			Level.Run(1);
+			pad = pad ?? UnityEngine.Object.FindObjectsOfType<PreasurePadScript>().FirstOrDefault();
 		}
 		Assert.False(pad.collider2D.enabled);
 		Assert.Equal(0f, Robot.rigidbody2D.velocity.x);

@@ -102,6 +102,31 @@ public class RunTests {
 	}
 
 	[Fact]
+	public void TheWarpLessonsRingsSpeedTheRobotThroughTheWarpZoneUntilTheRingsAtItsEnd() {
+		Level.Start(() => {
+			PlayerPrefs.SetInt("Tutorial", 1);
+			PlayerPrefs.SetInt("warpLevel", 1);
+		});
+		Level.Play(0);
+		for (int i = 0; i < 1000 && Robot.movementEffect == 1f; i++) {
+			Level.Run(1);
+		}
+		Assert.Equal("LearnWarp(Clone)", Robot.currentFloor.name);
+		Assert.Equal(1.7f, Robot.movementEffect);
+		Assert.True(PlayerPrefs.HasKey("Warped"));
+		Level.Run(100);
+		Assert.StartsWith("WarpZone", Robot.currentFloor.name);
+		Assert.Equal(17f, Robot.rigidbody2D.velocity.x, 0.1f);
+		for (int i = 0; i < 1000 && Robot.movementEffect != 1f; i++) {
+			Level.Run(1);
+		}
+		Assert.Equal("WarpZoneEnd(Clone)", Robot.currentFloor.name);
+		Level.Run(10);
+		Assert.Equal(10f, Robot.rigidbody2D.velocity.x, 0.1f);
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void TheFirstPlayIsATutorialWhoseTriggersStopTimeUntilTheShownMoveIsMade() {
 		Level.Start();
 		Level.Play(450);
