@@ -113,7 +113,10 @@ public static class Scene {
 		floor.start = Child(piece, "start").transform;
 		floor.end = Child(piece, "end").transform;
 		floor.end.localPosition = new Vector3(length, 0f, 0f);
-		Ground(Child(piece, "Ground", typeof(BoxCollider2D)), 0f, length);
+		GameObject ground = Child(piece, "Ground", typeof(BoxCollider2D));
+		ground.tag = "Floor";
+		ground.layer = 11;
+		Box(ground, 0f, length, -1f, 0f);
 		GameObject zone = Child(piece, "Correct", typeof(BoxCollider2D));
 		zone.tag = "FloorZona";
 		Box(zone, 0f, length, 0f, 10f).isTrigger = true;
@@ -126,12 +129,6 @@ public static class Scene {
 		}
 		Host.prefabs[name] = piece;
 		return floor;
-	}
-
-	static void Ground(GameObject ground, float from, float to) {
-		ground.tag = "Floor";
-		ground.layer = 11;
-		Box(ground, from, to, -1f, 0f);
 	}
 
 	static BoxCollider2D Box(GameObject owner, float from, float to, float bottom, float top) {
