@@ -10,7 +10,7 @@ public static class Program {
 		Scene.Build();
 		Host.Frames(args.Length > 0 ? int.Parse(args[0]) : 300);
 		Console.WriteLine("== Main menu (" + LanguageManager.languageName + ")");
-		foreach (GameObject text in Host.objects.Where(o => o.activeInHierarchy && o.GetComponent<TextMesh>().text != "")) {
+		foreach (GameObject text in Host.objects.Where(o => o.activeInHierarchy && o.GetComponents<TextMesh>().Length > 0 && o.GetComponent<TextMesh>().text != "")) {
 			Console.WriteLine(text.name + ": " + text.GetComponent<TextMesh>().text.Replace("\n", " "));
 		}
 		Console.WriteLine("== Coins: " + CoinManager.coins);

@@ -23,6 +23,7 @@ public static class Scene {
 			Root("FloorPool", typeof(FloorManager)),
 			Root("deadPlayerHolder"),
 			Root("MissionCompletedText", typeof(TextMesh), typeof(SetRenderQueue)),
+			Root("MissionCompletedTextShadow", typeof(TextMesh), typeof(SetRenderQueue)),
 			Root("MisteryBoxHolder", typeof(Animator), typeof(MysteryBoxScript))
 		};
 		Child(Child(roots[5], "SystemMessage", typeof(Animator)), "SystemText", typeof(TextMesh), typeof(SetRenderQueue));

@@ -18,7 +18,7 @@ public class DailyTests {
 				}
 				before();
 			});
-			Wait(() => PlayerPrefs.HasKey("DailyWord") && (DailyManagerScript.serverNow.HasValue || !answers));
+			Wait(() => !answers || PlayerPrefs.HasKey("DailyWord") && DailyManagerScript.serverNow.HasValue);
 		} finally {
 			WebServer.words = words;
 		}
@@ -145,6 +145,8 @@ public class DailyTests {
 			Assert.Empty(OnScene<DailyLetterScript>());
 			Assert.Equal(coins, CoinManager.coins);
 			Assert.Equal(2, PlayerPrefs.GetInt("DailyRewadsLevel"));
+			Assert.Equal("Daily", DailyManagerScript.activeObject.dailyWord);
+			Assert.False(PlayerPrefs.HasKey("DailyWord"));
 			Game.NoErrors();
 		} finally {
 			WebServer.Start();

@@ -105,6 +105,22 @@ public class InRunTests {
 	}
 
 	[Fact]
+	public void LoggedInWithNoFriendWhoPlaysARetriedRunScoresWithNoFriendToChase() {
+		Running(() => {
+			FB.account = new FBAccount("me1", "Zoe");
+			PlayerPrefs.SetInt("autoLogin", 1);
+		});
+		Assert.True(FB.IsLoggedIn);
+		Game.Tap("InterfacePause", 30);
+		Game.Tap("PauseRetryButton", 0);
+		Reload();
+		Level.Run(50);
+		Assert.True(ScoreManager.activeObject.currentScore > 0);
+		Assert.Equal("", Game.Text("Remaining"));
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void HeadStartIsFreeTheFirstTimeThenCostsItsPrice() {
 		Running(() => {
 			PlayerPrefs.SetInt("headStartLevel", 1);

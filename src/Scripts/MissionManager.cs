@@ -245,7 +245,7 @@ public class MissionManager : MonoBehaviour
 
 		GameObject.Find ("MissionCompletedTextShadow").TextMesh().text = msg;
 		GameObject.Find ("MissionCompletedTextShadow").TextMesh().AdjustFontSize(true,true);
-		GameObject.Find ("MissionCompletedText").GetComponent<SetRenderQueue>().Awake();	
+		GameObject.Find ("MissionCompletedTextShadow").GetComponent<SetRenderQueue>().Awake();	
 		
 		if(SoundManager.soundOn) SoundManager.activeObject.compleateMissionInGameSound.Play();
 		yield return null;
@@ -476,6 +476,7 @@ public class MissionManager : MonoBehaviour
 		int tmpRan = UnityEngine.Random.Range (0, sveMisije.Count);
 		int tmp = sveMisije [tmpRan];
 		
+		int j = 5;
 		while ((missionList [tmp].typeOfMission == typeOfRun && missionList [tmp].singleRun == sing) || 
 				(missionList [tmp].typeOfMission == mission1.mission.type && missionList [tmp].singleRun == mission1.mission.singleRun && mission1.compleated == false) ||
 				(missionList [tmp].typeOfMission == mission3.mission.type && missionList [tmp].singleRun == mission3.mission.singleRun && mission3.compleated == false)) 
@@ -486,6 +487,10 @@ public class MissionManager : MonoBehaviour
 			tmpRan = ran;	
 			tmp = sveMisije [tmpRan];
 		
+			j++;
+			if (j > 20) {
+				break;
+			}
 		}
 		
 
@@ -531,6 +536,7 @@ public class MissionManager : MonoBehaviour
 		int tmpRan = UnityEngine.Random.Range (0, sveMisije.Count);
 		int tmp = sveMisije [tmpRan];
 		
+		int j = 5;
 		while ((missionList [tmp].typeOfMission == typeOfRun && missionList [tmp].singleRun == sing) || 
 				(missionList [tmp].typeOfMission == mission1.mission.type && missionList [tmp].singleRun == mission1.mission.singleRun && mission1.compleated == false) ||
 				(missionList [tmp].typeOfMission == mission2.mission.type && missionList [tmp].singleRun == mission2.mission.singleRun && mission2.compleated == false)) 
@@ -541,6 +547,10 @@ public class MissionManager : MonoBehaviour
 			tmpRan = ran;	
 			tmp = sveMisije [tmpRan];
 		
+			j++;
+			if (j > 20) {
+				break;
+			}
 		}
 		
 		mission3 = new ActiveMission ();

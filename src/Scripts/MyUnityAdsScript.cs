@@ -42,6 +42,8 @@ public class MyUnityAdsScript : MonoBehaviour
 						options.resultCallback= delegate(ShowResult result)
 			{
 				Debug.Log(result.ToString());
+				if(result != ShowResult.Finished)
+					return;
 				Camera.main.GetComponent<CameraFollow>().ReviveAdColony();
 				GameObject.Find ("WatchButton").SetActive(false);
 			};

@@ -58,6 +58,8 @@ public class GameUser {
 		fbID = friend.fbID;
 		name = friend.name;
 		score = friend.score;
+		scoreWeek = friend.scoreWeek;
+		scoreMonth = friend.scoreMonth;
 		pictureURL= friend.pictureURL;
 		total = friend.total;
 		totalMonth = friend.totalMonth;

@@ -288,12 +288,12 @@ public partial class MenuScript : MonoBehaviour
 				
 				mat2.SetColor("_DiffuseColor", Color.Lerp(mat2.GetColor("_DiffuseColor"), colorMaterialAlternative2, Time.deltaTime));
 				  
-				mat3.color = Color.Lerp(mat1.color, colorMaterialAlternative3, Time.deltaTime);
+				mat3.color = Color.Lerp(mat3.color, colorMaterialAlternative3, Time.deltaTime);
 				
 				mat4.SetColor("_DiffuseColor", Color.Lerp(mat4.GetColor("_DiffuseColor"), colorMaterialAlternative4, Time.deltaTime));
 				  
-				mat5.color = Color.Lerp(mat1.color, colorMaterialAlternative5, Time.deltaTime);
-				mat6.color = Color.Lerp(mat1.color, colorMaterialAlternative6, Time.deltaTime);
+				mat5.color = Color.Lerp(mat5.color, colorMaterialAlternative5, Time.deltaTime);
+				mat6.color = Color.Lerp(mat6.color, colorMaterialAlternative6, Time.deltaTime);
 				robotMaterial.SetColor("_DiffuseColor", Color.Lerp(robotMaterial.GetColor("_DiffuseColor"),  robotAlternativeColor, Time.deltaTime));
 	
 				if(mat3.color == colorMaterialAlternative3)
@@ -302,17 +302,17 @@ public partial class MenuScript : MonoBehaviour
 				}
 				
 				if(mat7 != null)
-					mat7.color = Color.Lerp(mat1.color, colorMaterialAlternative7, Time.deltaTime);
+					mat7.color = Color.Lerp(mat7.color, colorMaterialAlternative7, Time.deltaTime);
 				
 				
 				if(mat8 != null)
-					mat8.color = Color.Lerp(mat1.color, colorMaterialAlternative8, Time.deltaTime);
+					mat8.color = Color.Lerp(mat8.color, colorMaterialAlternative8, Time.deltaTime);
 				
 				if(mat9 != null)
-					mat9.color = Color.Lerp(mat1.color, colorMaterialAlternative9, Time.deltaTime);
+					mat9.color = Color.Lerp(mat9.color, colorMaterialAlternative9, Time.deltaTime);
 				
 				if(mat10 != null)
-					mat10.color = Color.Lerp(mat1.color, colorMaterialAlternative10, Time.deltaTime);
+					mat10.color = Color.Lerp(mat10.color, colorMaterialAlternative10, Time.deltaTime);
 			}
 			else
 			{
@@ -321,34 +321,34 @@ public partial class MenuScript : MonoBehaviour
 				GameObject.Find("Directional light").light.color = Color.Lerp(GameObject.Find("Directional light").light.color, colorLight1, Time.deltaTime);
 				mat1.color = Color.Lerp(mat1.color, colorMaterialOriginal1, Time.deltaTime);
 				
-				mat2.SetColor("_DiffuseColor", Color.Lerp(mat2.GetColor("_DiffuseColor"),  colorMaterialOriginal1, Time.deltaTime));
+				mat2.SetColor("_DiffuseColor", Color.Lerp(mat2.GetColor("_DiffuseColor"),  colorMaterialOriginal2, Time.deltaTime));
 				
-				mat3.color = Color.Lerp(mat1.color, colorMaterialOriginal2, Time.deltaTime);
+				mat3.color = Color.Lerp(mat3.color, colorMaterialOriginal3, Time.deltaTime);
 				
-				mat4.SetColor("_DiffuseColor", Color.Lerp(mat4.GetColor("_DiffuseColor"),  colorMaterialOriginal3, Time.deltaTime));
+				mat4.SetColor("_DiffuseColor", Color.Lerp(mat4.GetColor("_DiffuseColor"),  colorMaterialOriginal4, Time.deltaTime));
 				
-				mat5.color = Color.Lerp(mat1.color, colorMaterialOriginal4, Time.deltaTime);
+				mat5.color = Color.Lerp(mat5.color, colorMaterialOriginal5, Time.deltaTime);
 				
-				mat6.color = Color.Lerp(mat1.color, colorMaterialOriginal5, Time.deltaTime);
+				mat6.color = Color.Lerp(mat6.color, colorMaterialOriginal6, Time.deltaTime);
 				
 				robotMaterial.SetColor("_DiffuseColor", Color.Lerp(robotMaterial.GetColor("_DiffuseColor"),  robotOriginalColor, Time.deltaTime));
 				
-				if(mat3.color == colorMaterialAlternative3)
+				if(mat3.color == colorMaterialOriginal3)
 				{
 					finnished = 10;
 				}
 				if(mat7 != null)
-					mat7.color = Color.Lerp(mat1.color, colorMaterialOriginal7, Time.deltaTime);
+					mat7.color = Color.Lerp(mat7.color, colorMaterialOriginal7, Time.deltaTime);
 				
 				
 				if(mat8 != null)
-					mat8.color = Color.Lerp(mat1.color, colorMaterialOriginal8, Time.deltaTime);
+					mat8.color = Color.Lerp(mat8.color, colorMaterialOriginal8, Time.deltaTime);
 				
 				if(mat9 != null)
-					mat9.color = Color.Lerp(mat1.color, colorMaterialOriginal9, Time.deltaTime);
+					mat9.color = Color.Lerp(mat9.color, colorMaterialOriginal9, Time.deltaTime);
 				
 				if(mat10 != null)
-					mat10.color = Color.Lerp(mat1.color, colorMaterialOriginal10, Time.deltaTime);
+					mat10.color = Color.Lerp(mat10.color, colorMaterialOriginal10, Time.deltaTime);
 			}
 		
 		yield return null;

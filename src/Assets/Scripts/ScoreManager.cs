@@ -111,7 +111,8 @@ public class ScoreManager : MonoBehaviour {
 					return user1.score.CompareTo (user2.score);
 				});
 			}
-		} else {
+		}
+		if (sviPrijatelji == null) {
 			sviPrijatelji=new GameUser[1];
 			sviPrijatelji[0]=new GameUser(PlayerPrefs.GetInt("highScore"),"11111","Rowan");
 		}

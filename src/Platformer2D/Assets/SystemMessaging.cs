@@ -7,6 +7,7 @@ public class SystemMessaging : MonoBehaviour
 {
     TextMesh systemText;
     Animator systemAnimator;
+    bool showing;
     public static SystemMessaging Show;
 	// Use this for initialization
 	void Start ()
@@ -59,11 +60,12 @@ public class SystemMessaging : MonoBehaviour
 	
 	IEnumerator QueueMessage(string msg, bool longAnim, float delay)
 	{
-		while(systemAnimator.GetCurrentAnimatorStateInfo(0).IsName("SystemMesage") == true ||
+		while(showing || systemAnimator.GetCurrentAnimatorStateInfo(0).IsName("SystemMesage") == true ||
 		      systemAnimator.GetCurrentAnimatorStateInfo(0).IsName("SystemMesage2") == true)
 		{
 		    yield return new WaitForSeconds(0.5f);
 		}
+        showing = true;
         yield return new WaitForSeconds(delay);
         if(longAnim){
             systemAnimator.Play("SystemMesage2");
@@ -76,5 +78,6 @@ public class SystemMessaging : MonoBehaviour
         systemText.AdjustFontSize(false,true, true);
         
         yield return null;
+        showing = false;
     }
 }

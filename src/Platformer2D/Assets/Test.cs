@@ -12,6 +12,8 @@ public class Test : MonoBehaviour {
 	void Start () {
 		
 		string fPath = System.IO.Path.Combine (Application.streamingAssetsPath , "teksutra.png");
+		if(!fPath.Contains("://"))
+			fPath = "file://" + fPath;
 		
 		
 		Debug.Log(fPath);

@@ -226,16 +226,16 @@ public partial class MenuScript : MonoBehaviour {
 
 		if (startEntrance) {
 			StopCoroutine("ChangeColor");
-			StartCoroutine(ChangeColor(robotTunelColor));
+			StartCoroutine("ChangeColor", robotTunelColor);
 		} else 
 		if (!PlatformerCharacter2D.activeObject.spawnerRef.StartTunel) {
 			if(everyOther < 5)
 			{
 				StopCoroutine("ChangeColor");
-				StartCoroutine(ChangeColor(robotOriginalColor));
+				StartCoroutine("ChangeColor", robotOriginalColor);
 			}else{
 				StopCoroutine("ChangeColor");
-				StartCoroutine(ChangeColor(robotAlternativeColor));
+				StartCoroutine("ChangeColor", robotAlternativeColor);
 			}
 		}
 	}

@@ -148,7 +148,7 @@ public class DailyManagerScript : MonoBehaviour {
             lastLogin = DateTime.Now;
         }
 
-        PlayerPrefs.SetString("LastDailyRewards" + ServerManager.activeObject.userID, serverNow.ToString());
+        PlayerPrefs.SetString("LastDailyRewards" + ServerManager.activeObject.userID, (serverNow ?? DateTime.Now).ToString());
         PlayerPrefs.Save();
         SendNotification("Your Daily Mission is Ready!!!!!",  1 * durationMultiPlicator);
         dailyReady = false;
@@ -230,6 +230,8 @@ public class DailyManagerScript : MonoBehaviour {
 				PlayerPrefs.SetString("LastDailyRewards" + ServerManager.activeObject.userID, serverNow.ToString());
 	            WWW www = new WWW("http://api.example/SweetMania/webPLayer/words.txt");
 		        yield return www;
+		        if(!string.IsNullOrEmpty(www.error))
+		            yield break;
 		
 		        string[] helpStringArray = www.text.Split('\n');
 		        dailyWord = helpStringArray[UnityEngine.Random.Range(0,helpStringArray.Length)].Trim();
@@ -242,6 +244,8 @@ public class DailyManagerScript : MonoBehaviour {
 		} else {
 			WWW www = new WWW("http://api.example/SweetMania/webPLayer/words.txt");
 	        yield return www;
+	        if(!string.IsNullOrEmpty(www.error))
+	            yield break;
 		
 			string[] helpStringArray = www.text.Split('\n');
 	        dailyWord = helpStringArray[UnityEngine.Random.Range(0,helpStringArray.Length)].Trim();

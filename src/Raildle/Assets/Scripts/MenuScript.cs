@@ -572,7 +572,9 @@ public partial class MenuScript : MonoBehaviour
 		float toAnim = GameObject.Find(index).animation["UpgradesScroll"].normalizedTime-0.5f;
 		while(toAnim!=0f)
 		{
+			float oldAnim = toAnim;
 			toAnim = Mathf.MoveTowards(toAnim,0f,3*Time.deltaTime);
+			upgradesAnimationPosition += toAnim - oldAnim;
 
 			GameObject.Find("UpgradeHoldeCrate").animation["UpgradesScroll"].speed = 0;
 			GameObject.Find("UpgradeHoldeCrate").animation["UpgradesScroll"].normalizedTime = upgradesAnimationPosition-(0.8f*0.713f);
