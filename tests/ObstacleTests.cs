@@ -27,9 +27,10 @@ public class ObstacleTests {
 	[Fact]
 	public void SlowersHalveTheSpeedForTheirDurationButAKickGoesThrough() {
 		Run();
-		SlowerScript barricade = Level.Ahead<SlowerScript>("Barricade", 2f);
-		barricade.tipPrepreke = SlowerScript.TipPrepreke.NiskaBarikada;
-		barricade.hasStance = false;
+		GameObject barricade = Level.Ahead<Transform>("Barricade", 2f).gameObject;
+		barricade.SetActive(false);
+		barricade.AddComponent<SlowerScript>().tipPrepreke = SlowerScript.TipPrepreke.NiskaBarikada;
+		barricade.SetActive(true);
 		Level.Run(10);
 		Assert.Equal(5f, Robot.rigidbody2D.velocity.x, 0.1f);
 		Assert.True(Anim.GetBool("Staggering"));

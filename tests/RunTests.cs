@@ -108,15 +108,22 @@ public class RunTests {
 			PlayerPrefs.SetInt("warpLevel", 1);
 		});
 		Level.Play(0);
-		for (int i = 0; i < 1000 && Robot.movementEffect == 1f; i++) {
+		for (int i = 0; i < 1000 && Robot.transform.position.x < 14f; i++) {
+			Level.Run(1);
+		}
+		SlowDownTriggerScript slowDown = Level.Ahead<SlowDownTriggerScript>("SlowDown", 1f);
+		slowDown.slowDownPercent = 50;
+		slowDown.slowDownDuration = 4;
+		for (int i = 0; i < 1000 && Robot.movementEffect != 1.7f; i++) {
 			Level.Run(1);
 		}
 		Assert.Equal("LearnWarp(Clone)", Robot.currentFloor.name);
-		Assert.Equal(1.7f, Robot.movementEffect);
 		Assert.True(PlayerPrefs.HasKey("Warped"));
 		Level.Run(100);
 		Assert.StartsWith("WarpZone", Robot.currentFloor.name);
 		Assert.Equal(17f, Robot.rigidbody2D.velocity.x, 0.1f);
+		Level.Run(100);
+		Assert.Equal(1.7f, Robot.movementEffect);
 		for (int i = 0; i < 1000 && Robot.movementEffect != 1f; i++) {
 			Level.Run(1);
 		}

@@ -123,6 +123,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 	public float kickTimeAir = 1f;
 	[HideInInspector]
 	public float movementEffect = 1f;
+	int stopedResetEffects;
 	public SpriteRenderer[] barsShield;
 	GameObject shieldObject;
 	public Vector2 strikeForce = new Vector2(4000f, 0f);
@@ -508,7 +509,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 			userCntrl.cmrFollowRef.AnimateHit ();
 			float slowDuration = effects.slowDuration;
 			movementEffect *= effects.slowDownStrength;
-			StartCoroutine (ResetEffect (movementEffect, slowDuration));
+			StartCoroutine (ResetEffect (effects.slowDownStrength, slowDuration));
 			anim.SetTrigger (hashIDs.staggerHash);
 			staggerAnimation.SetActive (true);
 			MissionManager.activeObject.CheckMission ("crash", 1);
@@ -551,9 +552,12 @@ public class PlatformerCharacter2D : MonoBehaviour
 
 	IEnumerator ResetEffect (float val, float dur)
 	{
+		int stoped = stopedResetEffects;
 		yield return new WaitForSeconds (dur);
-		movementEffect /= val;
-		movementEffect = Mathf.Clamp01 (movementEffect);
+		if (stoped == stopedResetEffects) {
+			movementEffect /= val;
+			movementEffect = Mathf.Clamp01 (movementEffect);
+		}
 		staggerAnimation.SetActive (false);
 	}
 
@@ -584,7 +588,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 			}
 			if (coll.gameObject.transform.position.y > groundCheck.transform.position.y) 
 			{
-				if (myTransform.position.x < coll.gameObject.transform.position.x + coll.gameObject.collider2D.bounds.center.x - (coll.gameObject.collider2D.bounds.size.x) && !hang && !grinding) {
+				if (myTransform.position.x < coll.gameObject.collider2D.bounds.center.x - (coll.gameObject.collider2D.bounds.size.x) && !hang && !grinding) {
 					rigidbody2D.velocity = new Vector2 (100, -5);
 					hang = true;
 					doubleJump = false;
@@ -651,9 +655,11 @@ public class PlatformerCharacter2D : MonoBehaviour
 
 	void FixedUpdate()
 	{
+#if UNITY_EDITOR
 		if (Input.GetKeyUp (KeyCode.A)) {
 			CoinManager.activeObject.AddCoins (10);
 		}
+#endif
 		if (!dead && Platformer2DUserControl.start) {
 			if (myTransform.position.y < -50) {
 				if (shilded) {
@@ -820,6 +826,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 		anim.gameObject.transform.rotation = Quaternion.Euler (0, 90, 0);
 
 		StopCoroutine ("ResetEffect");
+		stopedResetEffects++;
 		anim.SetBool (hashIDs.startHash, true);
 		movementEffect = 1.7f;
 		rigidbody2D.fixedAngle = true;
@@ -849,6 +856,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 		anim.gameObject.transform.rotation = Quaternion.Euler (0, 90, 0);
 
 		StopCoroutine ("ResetEffect");
+		stopedResetEffects++;
 		anim.SetBool (hashIDs.startHash, true);
 		movementEffect = 1f;
 		rigidbody2D.fixedAngle = true;

@@ -268,7 +268,7 @@ public class SpawnerScript : MonoBehaviour {
                         int endVal = level;
                         int lowerLimit = 0;
 
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -326,7 +326,7 @@ public class SpawnerScript : MonoBehaviour {
                         int endVal = level;
                         int lowerLimit = 0;
 
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -384,7 +384,7 @@ public class SpawnerScript : MonoBehaviour {
                         int endVal = level;
                         int lowerLimit = 0;
 
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -439,7 +439,7 @@ public class SpawnerScript : MonoBehaviour {
                         int endVal = level;
                         int lowerLimit = 0;
 
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -512,7 +512,7 @@ public class SpawnerScript : MonoBehaviour {
 
                     if (!skip)
                     {
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -750,7 +750,7 @@ public class SpawnerScript : MonoBehaviour {
                         int endVal = level;
                         int lowerLimit = 0;
 
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -808,7 +808,7 @@ public class SpawnerScript : MonoBehaviour {
                         int endVal = level;
                         int lowerLimit = 0;
 
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -866,7 +866,7 @@ public class SpawnerScript : MonoBehaviour {
                         int endVal = level;
                         int lowerLimit = 0;
 
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -921,7 +921,7 @@ public class SpawnerScript : MonoBehaviour {
                         int endVal = level;
                         int lowerLimit = 0;
 
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }
@@ -994,7 +994,7 @@ public class SpawnerScript : MonoBehaviour {
 
                     if (!skip)
                     {
-                        if (level > 7)
+                        if (level > 7 && level <= 17)
                         {
                             lowerLimit = level - 3;
                         }

@@ -864,7 +864,7 @@ GameObject.Find("ReviveMenu").animation.Play("ReviveMenuIdle");
 			deltaY = 3.64f;
 		}
 		
-		if(deltaY.ToString() == "NaN"){
+		if(float.IsNaN(deltaY)){
 			deltaY = myTransform.position.y;
 		}
 		

@@ -20,6 +20,7 @@ public class SlowerScript : ObsticleScript {
 			killParticle = transform.GetChild(1).particleSystem;
 			player = GameObject.Find("Robot-0").transform;
 		}else{
+			hasStance = false;
 		}
 	}
 	

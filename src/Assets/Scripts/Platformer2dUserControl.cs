@@ -45,6 +45,7 @@ public class Platformer2DUserControl : MonoBehaviour
 	float h;
     public static bool start;
     Vector3 scaleSave;
+    IEnumerator tutorialSpawn;
 
     public void ActivateShield()
     {
@@ -54,9 +55,9 @@ public class Platformer2DUserControl : MonoBehaviour
     IEnumerator AnimaterHandHolo(int animWhat)
     {
         GameObject.Find("Tutorial").animation.Stop();
-        StopCoroutine(GameObject.Find("Tutorial").animation.Reverse("TutorialSpawn"));
+        StopCoroutine(tutorialSpawn);
 
-        StartCoroutine(GameObject.Find("Tutorial").animation.Play("TutorialSpawn", false, what=>{}));
+        StartCoroutine(tutorialSpawn = GameObject.Find("Tutorial").animation.Play("TutorialSpawn", false, what=>{}));
    
         DateTime vreme = DateTime.Now;
 
@@ -129,9 +130,9 @@ public class Platformer2DUserControl : MonoBehaviour
 
         StopCoroutine("AnimaterHandHolo");
         GameObject.Find("Tutorial").animation.Stop();
-        StopCoroutine(GameObject.Find("Tutorial").animation.Play("TutorialSpawn", false, what=>{}));
+        StopCoroutine(tutorialSpawn);
         
-        StartCoroutine(GameObject.Find("Tutorial").animation.Reverse("TutorialSpawn"));
+        StartCoroutine(tutorialSpawn = GameObject.Find("Tutorial").animation.Reverse("TutorialSpawn"));
         
         yield return null;
 
@@ -214,11 +215,13 @@ public class Platformer2DUserControl : MonoBehaviour
             return;
         }
 		
+#if UNITY_EDITOR
         if (Input.GetKeyUp(KeyCode.V))
         {
             ServerManager.activeObject.ShareAppNewHighScore(20);
             kick = true;
         }
+#endif
         if (Input.GetKeyUp(KeyCode.B)) { jump = true; }
 		if (!CameraFollow.endGame)
 		{

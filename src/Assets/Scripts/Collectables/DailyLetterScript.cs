@@ -7,6 +7,8 @@ public class DailyLetterScript : MonoBehaviour {
 		if(collider.tag == "Player") {
 			collider2D.enabled = false;
 			transform.GetChild(1).particleSystem.Emit(1);
+			Destroy(transform.GetChild(1).gameObject, 2);
+			transform.GetChild(1).parent = null;
 			
 			Camera.main.GetComponent<SpawnerScript>().CollectedLetter();
 			Destroy(gameObject);

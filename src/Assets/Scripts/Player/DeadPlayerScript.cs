@@ -116,7 +116,9 @@ public class DeadPlayerScript : MonoBehaviour {
 				myTransform.FindChild("Frame").SpriteRenderer().color = new Color(0.93333334f, 0.85490197f, 0f);
 			} else {
 				myTransform.FindChild("Frame").SpriteRenderer().color = Color.white;
-				MissionManager.activeObject.CheckMission("beatFriend",1);
+				if(deadPlayer != null && deadPlayer != usr) {
+					MissionManager.activeObject.CheckMission("beatFriend",1);
+				}
 			}
 			notSet = true;
 			deadPlayer = usr;
