@@ -118,6 +118,7 @@ public class RunTests {
 			Level.Run(1);
 		}
 		Assert.Equal("LearnWarp(Clone)", Robot.currentFloor.name);
+		Assert.Equal(1.7f, Robot.movementEffect);
 		Assert.True(PlayerPrefs.HasKey("Warped"));
 		Level.Run(100);
 		Assert.StartsWith("WarpZone", Robot.currentFloor.name);
