@@ -532,9 +532,9 @@ public class PlatformerCharacter2D : MonoBehaviour
 		AnimateDie ();
 	}
 
-	public void ChangeColor(Color dd)
+	public void ChangeColor(Color color)
 	{
-		Extensions.SpriteRenderer (transform).color = dd;
+		Extensions.SpriteRenderer (transform).color = color;
 	}
 
 	public void KickEnd()
@@ -938,9 +938,8 @@ public class PlatformerCharacter2D : MonoBehaviour
 		                                         rezz.transform.localScale.z * myTransform.localScale.z);
 		anim.gameObject.SetActive (false);
 		rezz.SetActive (true);
-		Transform rezz2 = rezz.transform;
 		destroyParts = 2f;
-		DoStuffForChildren (rezz2);
+		DoStuffForChildren (rezz.transform);
 		Destroy (rezz.gameObject, destroyParts + 0.2f);
 	}
 
@@ -949,8 +948,8 @@ public class PlatformerCharacter2D : MonoBehaviour
 		
 		Transform[] childArray = new Transform[t.childCount];
 		int i = 0;
-		foreach (Transform hubi in t) {
-			childArray [i] = hubi;
+		foreach (Transform child in t) {
+			childArray [i] = child;
 			i++;
 		}
 		foreach (Transform tt in childArray) {

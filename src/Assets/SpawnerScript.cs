@@ -132,9 +132,8 @@ public class SpawnerScript : MonoBehaviour {
 
     public void TutorailStart()
     {
-        foreach (FloorScript tf in tutorialFloor)
+        foreach (FloorScript toSpawn in tutorialFloor)
         {
-            FloorScript toSpawn = tf;
             toSpawn.currentHeight = currentHeight;
 
             GameObject g = Instantiate(toSpawn.gameObject) as GameObject;
@@ -1595,17 +1594,17 @@ public class SpawnerScript : MonoBehaviour {
                 d.transform.parent = world.FloorScript().warpPosition[whichOne].transform;
             }
         }
-        List<ObsPosition> picheve = new List<ObsPosition>();
+        List<ObsPosition> obsPositions = new List<ObsPosition>();
 
         int posebnaSanse = 25;
-        for (int j = 0; j < picheve.Count; j++)
+        for (int j = 0; j < obsPositions.Count; j++)
         {
             if (Random.Range(0, 100) > (45 + level + posebnaSanse))
             {
                 posebnaSanse = 0;
-                int toRemove = Random.Range(0, picheve.Count);
-                ObsPosition d = picheve[toRemove];
-                picheve.RemoveAt(toRemove);
+                int toRemove = Random.Range(0, obsPositions.Count);
+                ObsPosition d = obsPositions[toRemove];
+                obsPositions.RemoveAt(toRemove);
 
                 if (d.tip == "jump")
                 {
@@ -1629,7 +1628,7 @@ public class SpawnerScript : MonoBehaviour {
                     g.transform.localPosition = Vector3.zero;
                 }
 
-                if (picheve.Count <= 0)
+                if (obsPositions.Count <= 0)
                 {
                     break;
                 }

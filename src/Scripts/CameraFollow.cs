@@ -56,8 +56,8 @@ public class CameraFollow : MonoBehaviour {
 	public static bool endGame = false;
     private bool yReady = true;
     private Vector3 newPosition;
-    private float fl = 1f;
-    private Vector3 refrrr = Vector3.one;
+    private float yVelocity = 1f;
+    private Vector3 cameraVelocity = Vector3.one;
 
 	public static event EventHandler EndOfGame;
 	public static bool firstAnim = true;
@@ -179,12 +179,12 @@ public class CameraFollow : MonoBehaviour {
 			
 			mnozioc =  1.7777778f/camera.aspect;
 			
-			float whf = mnozioc*5.3f;
+			float orthoSize = mnozioc*5.3f;
 			float oldcrc = cameraCorrection.y;
 			cameraZDistance = cameraZDistance*mnozioc;
 			cameraCorrection = new Vector2(cameraCorrection.x, mnozioc*cameraCorrection.y);
 			
-			camera.orthographicSize = (float)Math.Round(whf,2);
+			camera.orthographicSize = (float)Math.Round(orthoSize,2);
 			myTransform.Translate(0,cameraCorrection.y - oldcrc, 0);
 			 
 			cameraCorrectionPosition = new Vector3(Camera.main.orthographicSize*Camera.main.aspect*cameraCorrection.x, cameraCorrection.y, 0);
@@ -324,14 +324,14 @@ public class CameraFollow : MonoBehaviour {
 		toSet = true;
 		mnozioc =  1.7777778f/camera.aspect;
 		
-		float whf = mnozioc*5.3f;
+		float orthoSize = mnozioc*5.3f;
 		float oldcrc = cameraCorrection.y;
 		cameraZDistance = cameraZDistance*mnozioc;
 		cameraCorrection = new Vector2(cameraCorrection.x, mnozioc*cameraCorrection.y);
 		
 		plControler = player.GetComponent<PlatformerCharacter2D>();
 		
-		float newcamo=(float)Math.Round(whf,2);
+		float newcamo=(float)Math.Round(orthoSize,2);
 		cameraCorrectionPosition = new Vector3(newcamo*Camera.main.aspect*cameraCorrection.x, cameraCorrection.y, 0);
 		
 		Vector3 nplayerPosition = new Vector3(player.position.x + cameraCorrectionPosition.x-1.9f, cameraCorrectionPosition.y + player.position.y +plControler.focusY/3f, cameraZDistance);
@@ -412,12 +412,12 @@ public class CameraFollow : MonoBehaviour {
 		
 		mnozioc =  1.7777778f/camera.aspect;
 		
-		float whf = mnozioc*5.3f;
+		float orthoSize = mnozioc*5.3f;
 		float oldcrc = cameraCorrection.y;
 		cameraZDistance = cameraZDistance*mnozioc;
 		cameraCorrection = new Vector2(cameraCorrection.x, mnozioc*cameraCorrection.y);
 		
-		camera.orthographicSize = (float)Math.Round(whf,2);
+		camera.orthographicSize = (float)Math.Round(orthoSize,2);
 		myTransform.Translate(0,cameraCorrection.y - oldcrc, 0);
 		
 		cameraCorrectionPosition = new Vector3(Camera.main.orthographicSize*Camera.main.aspect*cameraCorrection.x, cameraCorrection.y, 0);
@@ -477,15 +477,15 @@ public class CameraFollow : MonoBehaviour {
 		disableClick = false;
 	}
 
-	 private IEnumerator SetXSmooth(float ttt) {
-		yield return new WaitForSeconds(ttt);
-		float str = xSmooth;
+	 private IEnumerator SetXSmooth(float delay) {
+		yield return new WaitForSeconds(delay);
+		float targetXSmooth = xSmooth;
 		xSmooth = 1;
-		while(xSmooth < str){
+		while(xSmooth < targetXSmooth){
 			xSmooth+=0.02f;
 			yield return null;
 		}
-		xSmooth = str;
+		xSmooth = targetXSmooth;
 	}
 
 	public void ShiledPlayer(){
@@ -849,7 +849,7 @@ GameObject.Find("ReviveMenu").animation.Play("ReviveMenuIdle");
 		newXPosition = Mathf.Lerp (myTransform.position.x, playerPosition.x, xSmooth * Time.deltaTime);
 		
 		if(plControler.grounded){
-			deltaY = Mathf.SmoothDamp(myTransform.position.y, playerPosition.y+plControler.focusY, ref fl, Time.deltaTime, ySmooth/yMovement+2.2f + (Mathf.Abs(playerPosition.y + plControler.focusY - myTransform.position.y) >2 ? 3:0));
+			deltaY = Mathf.SmoothDamp(myTransform.position.y, playerPosition.y+plControler.focusY, ref yVelocity, Time.deltaTime, ySmooth/yMovement+2.2f + (Mathf.Abs(playerPosition.y + plControler.focusY - myTransform.position.y) >2 ? 3:0));
 		}
 		else{
 			float hangOffset = 0;
@@ -857,7 +857,7 @@ GameObject.Find("ReviveMenu").animation.Play("ReviveMenuIdle");
 				hangOffset = -3;
 			}
 			
-			deltaY = Mathf.SmoothDamp(myTransform.position.y,hangOffset+ playerPosition.y+plControler.focusY, ref fl, Time.deltaTime,  ySmooth/yMovement+ (plControler.hang ? 2.2f:2.2f) + (Mathf.Abs(playerPosition.y + plControler.focusY - myTransform.position.y) >2 ? 3:0));
+			deltaY = Mathf.SmoothDamp(myTransform.position.y,hangOffset+ playerPosition.y+plControler.focusY, ref yVelocity, Time.deltaTime,  ySmooth/yMovement+ (plControler.hang ? 2.2f:2.2f) + (Mathf.Abs(playerPosition.y + plControler.focusY - myTransform.position.y) >2 ? 3:0));
 		}
 		
 		if(!yReady){
@@ -873,7 +873,7 @@ GameObject.Find("ReviveMenu").animation.Play("ReviveMenuIdle");
 		deltaPosition = newPosition - transform.position;
 		try
 		{
-			myTransform.position = Vector3.SmoothDamp(myTransform.position, newPosition, ref refrrr, Time.deltaTime/10);
+			myTransform.position = Vector3.SmoothDamp(myTransform.position, newPosition, ref cameraVelocity, Time.deltaTime/10);
 		}
 		catch
 		{

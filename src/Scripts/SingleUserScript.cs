@@ -11,7 +11,7 @@ public class SingleUserScript : MonoBehaviour {
 	Renderer plPic;
 	
 	void Awake(){
-		plPic = transform.FindChild(pictureName).renderer as Renderer;
+		plPic = transform.FindChild(pictureName).renderer;
 	}
 	
 	public void NewPic(string info,bool shareMaterial){

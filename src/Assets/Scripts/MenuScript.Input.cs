@@ -91,8 +91,8 @@ public partial class MenuScript : MonoBehaviour
 																GameObject.Find ("GameOverLoginText").TextMesh ().text = LanguageManager.logInText;
 																LanguageManager.activeObject.AdjustFont (popUpCoinsNov);
 																LanguageManager.activeObject.AdjustFont (popUpCoinsNov.transform.GetChild (0).TextMesh ());
-																popUpCoinsNov.text = LanguageManager.reviveCoinsText.Replace ("$", "1000");
-																popUpCoinsNov.transform.GetChild (0).TextMesh ().text = LanguageManager.reviveCoinsText.Replace ("$", "1000");
+																popUpCoinsNov.text = LanguageManager.reviveCoinsText.Replace ("$", CoinManager.facbookLoginGain.ToString ());
+																popUpCoinsNov.transform.GetChild (0).TextMesh ().text = LanguageManager.reviveCoinsText.Replace ("$", CoinManager.facbookLoginGain.ToString ());
 																popUpCoinsNov.transform.GetChild (0).TextMesh ().AdjustFontSize (false, true, true);
 																popUpCoinsNov.AdjustFontSize (false, true, true);
 														}
@@ -126,8 +126,8 @@ public partial class MenuScript : MonoBehaviour
 																				GameObject.Find ("GameOverLoginText").TextMesh ().text = LanguageManager.logInText;
 																				LanguageManager.activeObject.AdjustFont (popUpCoinsNov);
 																				LanguageManager.activeObject.AdjustFont (popUpCoinsNov.transform.GetChild (0).TextMesh ());
-																				popUpCoinsNov.text = LanguageManager.reviveCoinsText.Replace ("$", "1000");
-																				popUpCoinsNov.transform.GetChild (0).TextMesh ().text = LanguageManager.reviveCoinsText.Replace ("$", "1000");
+																				popUpCoinsNov.text = LanguageManager.reviveCoinsText.Replace ("$", CoinManager.facbookLoginGain.ToString ());
+																				popUpCoinsNov.transform.GetChild (0).TextMesh ().text = LanguageManager.reviveCoinsText.Replace ("$", CoinManager.facbookLoginGain.ToString ());
 																				popUpCoinsNov.transform.GetChild (0).TextMesh ().AdjustFontSize (false, true, true);
 																				popUpCoinsNov.AdjustFontSize (false, true, true);
 																		}
@@ -224,8 +224,8 @@ public partial class MenuScript : MonoBehaviour
 																				
 																				LanguageManager.activeObject.AdjustFont (popupCoins3);
 																				LanguageManager.activeObject.AdjustFont (popupCoins3.transform.GetChild (0).TextMesh ());
-																				popupCoins3.text = LanguageManager.reviveCoinsText.Replace ("$", "1000");
-																				popupCoins3.transform.GetChild (0).TextMesh ().text = LanguageManager.reviveCoinsText.Replace ("$", "1000");
+																				popupCoins3.text = LanguageManager.reviveCoinsText.Replace ("$", CoinManager.facbookLoginGain.ToString ());
+																				popupCoins3.transform.GetChild (0).TextMesh ().text = LanguageManager.reviveCoinsText.Replace ("$", CoinManager.facbookLoginGain.ToString ());
 																				popupCoins3.transform.GetChild (0).TextMesh ().AdjustFontSize (false, true, true);
 																				popupCoins3.AdjustFontSize (false, true, true);
 																		}
@@ -398,8 +398,8 @@ public partial class MenuScript : MonoBehaviour
 																						GameObject.Find ("GameOverLoginText").TextMesh ().text = LanguageManager.logInText;
 																						LanguageManager.activeObject.AdjustFont (popUpCoinsNov);
 																						LanguageManager.activeObject.AdjustFont (popUpCoinsNov.transform.GetChild (0).TextMesh ());
-																						popUpCoinsNov.text = LanguageManager.reviveCoinsText.Replace ("$", "1000");
-																						popUpCoinsNov.transform.GetChild (0).TextMesh ().text = LanguageManager.reviveCoinsText.Replace ("$", "1000");
+																						popUpCoinsNov.text = LanguageManager.reviveCoinsText.Replace ("$", CoinManager.facbookLoginGain.ToString ());
+																						popUpCoinsNov.transform.GetChild (0).TextMesh ().text = LanguageManager.reviveCoinsText.Replace ("$", CoinManager.facbookLoginGain.ToString ());
 																						popUpCoinsNov.transform.GetChild (0).TextMesh ().AdjustFontSize (false, true, true);
 																						popUpCoinsNov.AdjustFontSize (false, true, true);
 																				}
@@ -631,8 +631,7 @@ public partial class MenuScript : MonoBehaviour
 																highScoreOut = false;
 																GameObject.Find ("LeaderboardsHolder").Animator ().SetTrigger ("End");
 														} else {
-																bool shouldQuit = AndroidExtension.CallMethod ("showAdExit");
-																if (!shouldQuit){
+																if (!AndroidExtension.CallMethod ("showAdExit")){
 																	Application.Quit ();
 																}
 														}

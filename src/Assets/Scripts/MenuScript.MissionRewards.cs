@@ -51,8 +51,7 @@ public partial class MenuScript : MonoBehaviour {
 		if(PlayerPrefs.HasKey("RewardAnim"))
 		{
 			
-		string animate = PlayerPrefs.GetString("RewardAnim");
-		string[] toAnimate = animate.Split('|');
+		string[] toAnimate = PlayerPrefs.GetString("RewardAnim").Split('|');
 		
 			foreach(string whatImg in toAnimate)
 			{
@@ -275,15 +274,15 @@ public partial class MenuScript : MonoBehaviour {
 		LanguageManager.activeObject.AdjustFont(GameObject.Find("SkipMissionText_3").TextMesh());
 				
 		GameObject.Find("SkipMissionText_1").TextMesh().text = LanguageManager.skipText;
-		GameObject.Find("SkipMissionPrice_1").TextMesh().text = ((int)(MissionManager.activeObject.missionDifficulty * CoinManager.skipMultiliperPrice)).ToString();
+		GameObject.Find("SkipMissionPrice_1").TextMesh().text = (MissionManager.activeObject.missionDifficulty * CoinManager.skipMultiliperPrice).ToString();
 		GameObject.Find("SkipMissionText_1").TextMesh().AdjustFontSize();
 		
 		GameObject.Find("SkipMissionText_2").TextMesh().text = LanguageManager.skipText;
-		GameObject.Find("SkipMissionPrice_2").TextMesh().text = ((int)(MissionManager.activeObject.missionDifficulty * CoinManager.skipMultiliperPrice)).ToString();
+		GameObject.Find("SkipMissionPrice_2").TextMesh().text = (MissionManager.activeObject.missionDifficulty * CoinManager.skipMultiliperPrice).ToString();
 		GameObject.Find("SkipMissionText_2").TextMesh().AdjustFontSize();
 		
 		GameObject.Find("SkipMissionText_3").TextMesh().text = LanguageManager.skipText;
-		GameObject.Find("SkipMissionPrice_3").TextMesh().text = ((int)(MissionManager.activeObject.missionDifficulty * CoinManager.skipMultiliperPrice)).ToString();
+		GameObject.Find("SkipMissionPrice_3").TextMesh().text = (MissionManager.activeObject.missionDifficulty * CoinManager.skipMultiliperPrice).ToString();
 		GameObject.Find("SkipMissionText_3").TextMesh().AdjustFontSize();
 		
 		if(RewardsScript.activatedMissions >= 5)

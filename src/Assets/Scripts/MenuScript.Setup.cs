@@ -159,8 +159,8 @@ public partial class MenuScript : MonoBehaviour {
 				LanguageManager.activeObject.AdjustFont(popUpCoinsNov);
 				LanguageManager.activeObject.AdjustFont(popUpCoinsNov.transform.GetChild(0).TextMesh());
 				
-				popUpCoinsNov.text = LanguageManager.reviveCoinsText.Replace("$","1000");
-				popUpCoinsNov.transform.GetChild(0).TextMesh().text = LanguageManager.reviveCoinsText.Replace("$","1000");
+				popUpCoinsNov.text = LanguageManager.reviveCoinsText.Replace("$",CoinManager.facbookLoginGain.ToString());
+				popUpCoinsNov.transform.GetChild(0).TextMesh().text = LanguageManager.reviveCoinsText.Replace("$",CoinManager.facbookLoginGain.ToString());
 				popUpCoinsNov.transform.GetChild(0).TextMesh().AdjustFontSize(false,true,true);
 				popUpCoinsNov.AdjustFontSize(false,true,true);
 			}
@@ -180,8 +180,8 @@ public partial class MenuScript : MonoBehaviour {
 				LanguageManager.activeObject.AdjustFont(popupCoins3);
 				LanguageManager.activeObject.AdjustFont(popupCoins3.transform.GetChild(0).TextMesh());
 				
-				popupCoins3.text = LanguageManager.reviveCoinsText.Replace("$","1000");
-				popupCoins3.transform.GetChild(0).TextMesh().text = LanguageManager.reviveCoinsText.Replace("$","1000");
+				popupCoins3.text = LanguageManager.reviveCoinsText.Replace("$",CoinManager.facbookLoginGain.ToString());
+				popupCoins3.transform.GetChild(0).TextMesh().text = LanguageManager.reviveCoinsText.Replace("$",CoinManager.facbookLoginGain.ToString());
 				popupCoins3.transform.GetChild(0).TextMesh().AdjustFontSize(false,true,true);
 				popupCoins3.AdjustFontSize(false,true,true);
 			}
@@ -354,20 +354,20 @@ void Awake()
 
 		//INSTANTIATE STATIC OBJECTS
 		if (!GameObject.Find("MissionManager")) {
-		GameObject tempp = Instantiate (Resources.Load("MissionManager")) as GameObject;
-		DontDestroyOnLoad (tempp);
-		tempp.name="MissionManager";
+		GameObject missionManager = Instantiate (Resources.Load("MissionManager")) as GameObject;
+		DontDestroyOnLoad (missionManager);
+		missionManager.name="MissionManager";
 		}
 
 		if (!GameObject.Find("ServerManager")) {
-		GameObject temppp = Instantiate (Resources.Load("ServerManager")) as GameObject;
-		DontDestroyOnLoad (temppp);
-		temppp.name="ServerManager";
+		GameObject serverManager = Instantiate (Resources.Load("ServerManager")) as GameObject;
+		DontDestroyOnLoad (serverManager);
+		serverManager.name="ServerManager";
 		}
 		if (!GameObject.Find("ParseObject")) {
-		GameObject tempppp = Instantiate (Resources.Load("ParseObject")) as GameObject;
-		DontDestroyOnLoad (tempppp);
-		tempppp.name="ParseObject";
+		GameObject parseObject = Instantiate (Resources.Load("ParseObject")) as GameObject;
+		DontDestroyOnLoad (parseObject);
+		parseObject.name="ParseObject";
 		}
 		
 		//INSTANTIATE STATIC OBJECTS END
@@ -387,7 +387,7 @@ void Awake()
 	load = GameObject.Find("load");
 	load.SetActive(false);
 	ScoreBoardUsersHolder = GameObject.Find("PlayerHolder");
-	defNoUserPic = (Texture)Resources.Load<Texture2D>("slika");
+	defNoUserPic = Resources.Load<Texture2D>("slika");
 	cmrFollowRef = Camera.main.GetComponent<CameraFollow>();
 
 	aspectRatio=100f;

@@ -20,10 +20,7 @@ public partial class MenuScript : MonoBehaviour
             toAnim = Mathf.MoveTowards(toAnim, 0f, 3f * Time.deltaTime);
             float deltaAnim = toAnim - oldAnim;
 
-            int i = 0;
-
-
-            settingsAnimationPosition = GameObject.Find("Language" + LanguageManager.avaiableLanguages[i]).animation[animName].normalizedTime + deltaAnim;
+            settingsAnimationPosition = GameObject.Find("Language" + LanguageManager.avaiableLanguages[0]).animation[animName].normalizedTime + deltaAnim;
             for (int j = 0; j < LanguageManager.avaiableLanguages.Length; j++)
             {
                 GameObject.Find("Language" + LanguageManager.avaiableLanguages[j]).animation.PlayStopedAtTimeArtificialLoop(animName, GameObject.Find("Language" + LanguageManager.avaiableLanguages[j]).animation[animName].normalizedTime + deltaAnim, -1.03f, 2.2f);
@@ -110,10 +107,7 @@ public partial class MenuScript : MonoBehaviour
             toAnim = Mathf.MoveTowards(toAnim, 0f, 3f * Time.deltaTime);
             float deltaAnim = toAnim - oldAnim;
 
-            int i = 0;
-
-
-            settingsAnimationPosition = GameObject.Find("Language" + LanguageManager.avaiableLanguages[i]).animation[animName].normalizedTime + deltaAnim;
+            settingsAnimationPosition = GameObject.Find("Language" + LanguageManager.avaiableLanguages[0]).animation[animName].normalizedTime + deltaAnim;
             for (int j = 0; j < LanguageManager.avaiableLanguages.Length; j++)
             {
                 GameObject.Find("Language" + LanguageManager.avaiableLanguages[j]).animation.PlayStopedAtTimeArtificialLoop(animName, GameObject.Find("Language" + LanguageManager.avaiableLanguages[j]).animation[animName].normalizedTime + deltaAnim, -1.03f, 2.2f);

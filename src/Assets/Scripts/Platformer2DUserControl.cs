@@ -106,9 +106,7 @@ public class Platformer2DUserControl : MonoBehaviour
 
         while (Time.timeScale > 0)
         {
-            float help = Time.timeScale - 12 * Time.deltaTime;
-
-            Time.timeScale = Mathf.Clamp01(help);
+            Time.timeScale = Mathf.Clamp01(Time.timeScale - 12 * Time.deltaTime);
             yield return null;
         }
 

@@ -10,7 +10,7 @@ public class ScriptMove : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		myTransform = this.transform;
-		aspectRatio = ((float)Screen.height/((Camera.main.orthographicSize*2)));
+		aspectRatio = (Screen.height/((Camera.main.orthographicSize*2)));
 	}
 	
 	// Update is called once per frame

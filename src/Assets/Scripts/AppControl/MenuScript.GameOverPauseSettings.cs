@@ -223,8 +223,8 @@ public partial class MenuScript : MonoBehaviour {
 
 			LanguageManager.activeObject.AdjustFont(popupCoins3);
 			LanguageManager.activeObject.AdjustFont(popupCoins3.transform.GetChild(0).TextMesh());
-			popupCoins3.text=LanguageManager.reviveCoinsText.Replace("$","1000");	
-			popupCoins3.transform.GetChild(0).TextMesh().text= LanguageManager.reviveCoinsText.Replace("$","1000");
+			popupCoins3.text=LanguageManager.reviveCoinsText.Replace("$",CoinManager.facbookLoginGain.ToString());	
+			popupCoins3.transform.GetChild(0).TextMesh().text= LanguageManager.reviveCoinsText.Replace("$",CoinManager.facbookLoginGain.ToString());
 			popupCoins3.transform.GetChild(0).TextMesh().AdjustFontSize(false,true,true);
 			popupCoins3.AdjustFontSize(false,true,true);
 
@@ -293,10 +293,10 @@ public partial class MenuScript : MonoBehaviour {
 		int k =0;
 		
 		for(int i =0;+i<=9;i++){
-			GameObject.Find("Language"+LanguageManager.avaiableLanguages[k++]).animation.PlayStopedAtTimeArtificialLoop("LanguageSelectAnimation", (float)System.Math.Round(settingsAnimationPosition-0.17f*i,2),-1.03f,(float)2.2f);
+			GameObject.Find("Language"+LanguageManager.avaiableLanguages[k++]).animation.PlayStopedAtTimeArtificialLoop("LanguageSelectAnimation", (float)System.Math.Round(settingsAnimationPosition-0.17f*i,2),-1.03f,2.2f);
 		}
 		for(int i =1;+i<=9;i++){
-			GameObject.Find("Language"+LanguageManager.avaiableLanguages[k++]).animation.PlayStopedAtTimeArtificialLoop("LanguageSelectAnimation", (float)System.Math.Round(settingsAnimationPosition+0.17f*i,2),-1.03f,(float)2.2f);
+			GameObject.Find("Language"+LanguageManager.avaiableLanguages[k++]).animation.PlayStopedAtTimeArtificialLoop("LanguageSelectAnimation", (float)System.Math.Round(settingsAnimationPosition+0.17f*i,2),-1.03f,2.2f);
 
 		}
 

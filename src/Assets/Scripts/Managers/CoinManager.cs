@@ -42,31 +42,31 @@ public class CoinManager : MonoBehaviour {
 		activeObject = this;
 	}
 	
-	public void AddCoins(int ii) {
-		if (Platformer2DUserControl.start && ii > 0) {
+	public void AddCoins(int amount) {
+		if (Platformer2DUserControl.start && amount > 0) {
 			firstCoins = true;
 		}
 		
-		if(ii < 0) {
-			MissionManager.activeObject.CheckMission("spend", -ii);
+		if(amount < 0) {
+			MissionManager.activeObject.CheckMission("spend", -amount);
 		}
 		
-		bool tt = false;
+		bool checkShieldButton = false;
 		
 		if(shieldUsePrice > coins) {
-			tt = true;
+			checkShieldButton = true;
 		}
-		if(ii < 0 && shieldUsePrice > coins + ii) {
-			tt = true;
+		if(amount < 0 && shieldUsePrice > coins + amount) {
+			checkShieldButton = true;
 		}
 		
-		coins += ii;
+		coins += amount;
 		
 		PlayerPrefs.SetInt("coins", coins);
 		PlayerPrefs.Save();
 		
 		
-		if(RewardsScript.shieldLevel > 0 && tt && !PlatformerCharacter2D.activeObject.isShilded) {
+		if(RewardsScript.shieldLevel > 0 && checkShieldButton && !PlatformerCharacter2D.activeObject.isShilded) {
 			if(shieldUsePrice <= coins){
 				AnimationExtensions.PlayReverseSpeed(MenuScript.activeObject.buttonShield.animation, "ButtonShieldActivated 2", -1);
 			} else if (MenuScript.activeObject.buttonShield.animation["ButtonShieldActivated 2"].speed < 0){

@@ -132,8 +132,8 @@ public class DailyManagerScript : MonoBehaviour {
         if (serverNow.Value > endTime) {
             dailyReady = true;
         } else {
-            TimeSpan days = endTime - serverNow.Value;
-            seconds = (int)days.TotalSeconds;
+            TimeSpan timeLeft = endTime - serverNow.Value;
+            seconds = (int)timeLeft.TotalSeconds;
             
             StopCoroutine("ReciveNotificationDailyRewards");
             StartCoroutine("ReciveNotificationDailyRewards", seconds + 1);
