@@ -140,7 +140,7 @@ public class ObstacleTests {
 			trail.Add(Robot.transform.position.x);
 		}
 		Assert.Equal(0.5f, drone.lateInterval, 3);
-		Assert.Equal(trail[trail.Count - 1 - (int)(0.5f / 0.02f)] - 3f, drone.transform.position.x, 0.5f);
+		Assert.Equal(trail[trail.Count - 1 - (int)(0.5f / Host.frameTime)] - 3f, drone.transform.position.x, 0.5f);
 		Assert.Equal(2f, drone.transform.position.y, 0.1f);
 		controller.ReleaseTheDrones();
 		Level.Run(2);

@@ -288,13 +288,13 @@ public class RunTests {
 		Transform holder = Robot.transform.Find("holder");
 		Assert.True(Robot.hang);
 		Assert.True(holder.GetComponent<CircleCollider2D>().enabled);
-		GameObject hands = Robot.transform.GetChild(0).gameObject;
-		hands.SendMessage("ResetCollidersAndStuff");
+		GameObject robotAnimation = Robot.transform.GetChild(0).gameObject;
+		robotAnimation.SendMessage("ResetCollidersAndStuff");
 		Assert.True(Robot.hang);
 		Assert.True(Anim.GetBool("Hang"));
 		Level.Run(60);
 		Assert.True(Robot.transform.position.x > rail.transform.position.x + 5.5f);
-		hands.SendMessage("ResetCollidersAndStuff");
+		robotAnimation.SendMessage("ResetCollidersAndStuff");
 		Assert.False(Robot.hang);
 		Assert.False(Anim.GetBool("Hang"));
 		Assert.False(holder.GetComponent<CircleCollider2D>().enabled);

@@ -240,7 +240,7 @@ namespace UnityEngine {
 
 		internal static Transform Placeholder(Transform parent, string name) {
 			GameObject g = new GameObject(name, parent.go.inScene);
-			g.transform.up = parent;
+			g.transform.parentTransform = parent;
 			parent.children.Add(g.transform);
 			return g.transform;
 		}
@@ -259,14 +259,14 @@ namespace UnityEngine {
 			if (parts.Length == 0) return null;
 			for (int pass = 0; pass < 2; pass++) {
 				foreach (GameObject g in objects) {
-					if (g.destroyed || g.name != parts[0] || (parts.Length > 1 && g.transform.up != null)) continue;
+					if (g.destroyed || g.name != parts[0] || (parts.Length > 1 && g.transform.parentTransform != null)) continue;
 					Transform t = g.transform;
 					for (int i = 1; i < parts.Length && t != null; i++) t = t.Child(parts[i]);
 					if (t != null && (pass == 1 || t.go.activeInHierarchy)) return t.go;
 				}
 			}
 			if (parts.Length == 1) return new GameObject(parts[0]);
-			GameObject root = objects.Find(g => !g.destroyed && g.name == parts[0] && g.transform.up == null) ?? new GameObject(parts[0]);
+			GameObject root = objects.Find(g => !g.destroyed && g.name == parts[0] && g.transform.parentTransform == null) ?? new GameObject(parts[0]);
 			return root.transform.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;
 		}
 
@@ -296,7 +296,7 @@ namespace UnityEngine {
 					foreach (Component c in g.comps) c.destroyed = true;
 					objects.Remove(g);
 				}
-				if (go.transform.up != null) go.transform.up.children.Remove(go.transform);
+				if (go.transform.parentTransform != null) go.transform.parentTransform.children.Remove(go.transform);
 			} else if (component is Transform) {
 				o.dying = false;
 				Debug.LogError("Can't destroy Transform component of '" + component.name + "'.");
@@ -326,7 +326,7 @@ namespace UnityEngine {
 
 		static void LoadScene() {
 			levelName = pendingLevel ?? levelName;
-			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.up == null && !g.kept) DestroyNow(g);
+			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.parentTransform == null && !g.kept) DestroyNow(g);
 			if (buildScene != null) buildScene();
 		}
 
@@ -437,7 +437,7 @@ namespace UnityEngine {
 			g.transform.localRotation = s.transform.localRotation;
 			g.transform.localScale = s.transform.localScale;
 			if (parent != null) {
-				g.transform.up = parent;
+				g.transform.parentTransform = parent;
 				parent.children.Add(g.transform);
 			}
 			foreach (Component c in s.comps) {

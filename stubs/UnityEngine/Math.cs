@@ -17,7 +17,7 @@ namespace UnityEngine {
 		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta) { return (Vector2)Vector3.MoveTowards(current, target, maxDistanceDelta); }
+		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta) { return Vector3.MoveTowards(current, target, maxDistanceDelta); }
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }

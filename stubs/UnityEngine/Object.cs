@@ -42,7 +42,7 @@ namespace UnityEngine {
 			GameObject g = target is Component ? ((Component)target).gameObject : target as GameObject;
 			if (g == null) return;
 			Transform t = g.transform;
-			while (t.up != null) t = t.up;
+			while (t.parentTransform != null) t = t.parentTransform;
 			t.go.kept = true;
 		}
 
@@ -96,7 +96,7 @@ namespace UnityEngine {
 		public Transform transform { get { return t; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
-		public bool activeInHierarchy { get { return active && (t.up == null || t.up.go.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return active && (t.parentTransform == null || t.parentTransform.go.activeInHierarchy); } }
 
 		public void SetActive(bool value) {
 			if (active != value) Host.Reactivate(this, () => active = value);
@@ -202,7 +202,7 @@ namespace UnityEngine {
 	}
 
 	public class Transform : Component, IEnumerable {
-		internal Transform up;
+		internal Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		Vector3 local, scale = Vector3.one;
 		Quaternion turn = Quaternion.identity;
@@ -210,21 +210,21 @@ namespace UnityEngine {
 		internal Transform() { }
 
 		public Vector3 localPosition { get { return local; } set { local = value; } }
-		public Vector3 position { get { return up == null ? local : up.position + local; } set { local = up == null ? value : value - up.position; } }
+		public Vector3 position { get { return parentTransform == null ? local : parentTransform.position + local; } set { local = parentTransform == null ? value : value - parentTransform.position; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 		public Quaternion localRotation { get { return turn; } set { turn = value; } }
 		public Quaternion rotation { get { return turn; } set { turn = value; } }
-		public Transform parent { get { return up; } set { SetParent(value); } }
+		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public int childCount { get { return children.Count; } }
 
 		void SetParent(Transform p) {
 			if (p == null) p = null;
-			if ((object)p == up) return;
-			for (Transform a = p; a != null; a = a.up) if ((object)a == this) return;
+			if ((object)p == parentTransform) return;
+			for (Transform a = p; a != null; a = a.parentTransform) if ((object)a == this) return;
 			Vector3 world = position;
 			Host.Reactivate(go, () => {
-				if (up != null) up.children.Remove(this);
-				up = p;
+				if (parentTransform != null) parentTransform.children.Remove(this);
+				parentTransform = p;
 				if (p != null) p.children.Add(this);
 			});
 			position = world;
